@@ -1,0 +1,13 @@
+namespace Brivevex.Wpf.Types
+{
+	public enum ItemCheckMCStatus
+	{
+		/// <summary>
+		/// Zero is the default value, so an unset field reads as UnKnown.
+		/// </summary>
+		UnKnown = 0,
+		Checking = 1,
+		Success = 2,
+		Failed = 3,
+	}
+}

@@ -1,0 +1,34 @@
+using Lanriren.Extensions.Tasks;
+using Brivevex.Wpf.Commands;
+using Brivevex.Wpf.Controls;
+using Brivevex.Wpf.Representation;
+using Brivevex.Wpf.Types;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Brivevex.Wpf;
+using Brivevex.Wpf.Resources;
+using Brivevex.Wpf.Types.Workflow;
+using Brivevex.Core.Kkt.Cashiers;
+using Brivevex.Core.Kkt.Parameters;
+using Brivevex.Core;
+using System.Windows.Controls.Primitives;
+using Brivevex.Wpf.View.DialogPages;
+using Brivevex.Wpf.View.Utils;
+using NLog;
+
+namespace Brivevex.Wpf.View.Pages
+{
+    /// <summary>
+    /// Логика взаимодействия для CashiersPage.xaml
+    /// </summary>
+    public partial class CashiersPage : WorkflowPage
+    {
+        public CashiersPage()
+        {
+            // Only loads its XAML. It sets no inputs or navigation, so the WorkflowPage behaviour
+            // applies unchanged.
+            InitializeComponent();
+        }
+    }
+}

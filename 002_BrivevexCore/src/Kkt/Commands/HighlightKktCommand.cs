@@ -1,0 +1,12 @@
+namespace Brivevex.Core.Kkt.Commands
+{
+	public class HighlightKktCommand : EmptyStandartRequestCommand<ReadResponseData>
+	{
+		/// <summary>
+		/// The flag picks the start or stop blink command name; the request is empty either way.
+		/// </summary>
+		public HighlightKktCommand(bool hightlight, KktHostInfo connectionInfo) : base(hightlight ? KktCommandNames.START_BLINK : KktCommandNames.STOP_BLINK, connectionInfo)
+		{
+		}
+	}
+}

@@ -1,0 +1,54 @@
+namespace Brivevex.Core.Kkt.Commands.Service
+{
+    /// <summary>
+    /// Its PASSWORD property always returns an empty string.
+    /// </summary>
+    public class PasswordRequest: RequestJson<object>
+    {
+        /// <summary>
+        /// One shared instance serves every reset call. COMMAND holds "UNKNOWN" and DATA holds an
+        /// empty object.
+        /// </summary>
+        static readonly PasswordRequest m_instance = new PasswordRequest
+        {
+            COMMAND = "UNKNOWN",
+            DATA = new System.Object()
+        };
+        public static PasswordRequest Instance
+        {
+            get { return m_instance; }
+        }
+
+        #region IPasswordRequest
+
+        public string PASSWORD
+        {
+            get { return string.Empty; }
+        }
+
+        #endregion
+    }
+    public class ResetFnCommand : KktCommandBase<PasswordRequest, object, ResponseJson<ErrorResponseData>, ErrorResponseData>
+    {
+        #region IResetFnCommand
+
+        public string PASSWORD
+        {
+            get { return string.Empty; }
+            // Assigned values are discarded, and the getter always returns an empty string.
+            set { }
+        }
+
+        #endregion
+
+        public ResetFnCommand(KktHostInfo connectionInfo)            
+            : base("RESET_FN", connectionInfo)
+        {
+        }
+
+        public void Execute()
+        {
+            ExecuteInternal(PasswordRequest.Instance);
+        }
+    }
+}

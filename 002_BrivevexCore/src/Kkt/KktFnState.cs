@@ -1,0 +1,17 @@
+namespace Brivevex.Core.Kkt
+{
+    public enum KktFnState
+    {
+        /// <summary>
+        /// NotFound is zero, so an unset field or default(KktFnState) reads as NotFound.
+        /// </summary>
+        NotFound = 0,
+        /// <summary>
+        /// The later members take 1 to 4 from their order, so inserting one shifts the rest.
+        /// </summary>
+        FnNotRegistred,
+        KktRegistred,
+        SendOfdWithoutFfd,
+        CanReadFn
+    }
+}

@@ -1,0 +1,14 @@
+namespace Brivevex.Core.Kkt
+{
+    public enum KktIndex
+    {
+        /// <summary>
+        /// UnKnown is zero and the default; the other members take 1 to 4 from their order.
+        /// </summary>
+        UnKnown = 0,
+        Universal,
+        Automatic,
+        Bso,
+        Internet
+    }
+}
