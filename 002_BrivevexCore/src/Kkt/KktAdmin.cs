@@ -11,7 +11,7 @@ namespace Brivevex.Core.Kkt
         public static void ClearFN(KktHostInfo hostInfo)
         {
             var command = new ResetFnCommand(hostInfo);
-            var response = command.Execute();
+            command.Execute();
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
-using Brivevex.Core.Kkt.ConnectionFactory;
 using NLog;
 using Newtonsoft.Json.Linq;
 
@@ -24,6 +23,12 @@ namespace Brivevex.Core.Kkt
         /// level; failed requests are always logged at Error level regardless.
         /// </summary>
         public static bool LogRequests { get; set; } = false;
+
+        static RequestHelper()
+        {
+            // Code page 866 (ConvertTo_CP866) exists on .NET only once this provider is registered.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
 
         /// <summary>
         /// The convertFrom866 flag is not read here, because the current transport always decodes
@@ -216,8 +221,8 @@ namespace Brivevex.Core.Kkt
         }
 
         /// <summary>
-        /// Code page 866 needs no registration on .NET Framework; the decoded text then has its
-        /// quotes escaped so it can be parsed.
+        /// Decodes with code page 866 (its provider is registered by the static constructor); the
+        /// decoded text then has its quotes escaped so it can be parsed.
         /// </summary>
         public static string ConvertTo_CP866(Stream response)
         {

@@ -1,4 +1,3 @@
-using Brivevex.Core.Kkt.Commands.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;

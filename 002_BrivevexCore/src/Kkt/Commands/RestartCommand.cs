@@ -1,6 +1,5 @@
 using Brivevex.Core.Constants;
 using Brivevex.Core.Kkt.Commands;
-using Brivevex.Core.Utils;
 using Newtonsoft.Json;
 using System;
 using System.Net;

@@ -26,7 +26,7 @@ namespace Brivevex.Core.Kkt.Commands.BSO
         /// any other.
         /// </summary>
         public BsoCommand(KktHostInfo connectionInfo)
-            : base(Constants.KktCommandNames.BSO, connectionInfo)
+            : base(KktCommandNames.BSO, connectionInfo)
         {
         }
     }

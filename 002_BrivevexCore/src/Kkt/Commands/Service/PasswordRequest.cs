@@ -6,8 +6,8 @@ namespace Brivevex.Core.Kkt.Commands.Service
     public class PasswordRequest: RequestJson<object>
     {
         /// <summary>
-        /// One shared instance serves every reset call. COMMAND holds "UNKNOWN" and DATA holds an
-        /// empty object.
+        /// Shared instance with COMMAND "UNKNOWN" and an empty DATA object; a command sends a copy
+        /// under its own name.
         /// </summary>
         static readonly PasswordRequest m_instance = new PasswordRequest
         {
@@ -48,7 +48,7 @@ namespace Brivevex.Core.Kkt.Commands.Service
 
         public void Execute()
         {
-            ExecuteInternal(PasswordRequest.Instance);
+            ExecuteInternal(new PasswordRequest { COMMAND = Name, DATA = PasswordRequest.Instance.DATA });
         }
     }
 }
