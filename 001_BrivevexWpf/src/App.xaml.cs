@@ -8,10 +8,8 @@ using Brivevex.Wpf.Types;
 using System.Collections.Concurrent;
 using Brivevex.Wpf.ViewModel;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Views;
 using Brivevex.Wpf.View.Pages;
 using NLog;
-using Brivevex.DataBase.Types;
 using Brivevex.DataBase.IO;
 using System.Runtime.CompilerServices;
 

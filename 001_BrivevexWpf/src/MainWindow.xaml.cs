@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Brivevex.Core;
 using Brivevex.Wpf.Controls;
 using Brivevex.Wpf.Types;
-using Brivevex.Wpf.Utils;
 using Brivevex.Wpf.ViewModel;
 
 namespace Brivevex.Wpf

@@ -23,11 +23,11 @@ namespace Brivevex.Wpf.Converters
                 // undefined enum values give an empty string.
                 switch ((FfdVersion)value)
                 {
-                    case FfdVersion.V1_05:
+                    case FfdVersion.v_1_05:
                         return "ФФД 1.05";
-                    case FfdVersion.V1_1:
+                    case FfdVersion.v_1_1:
                         return "ФФД 1.1";
-                    case FfdVersion.V1_2:
+                    case FfdVersion.v_1_2:
                         return "ФФД 1.2";
                     default:
                         return string.Empty;

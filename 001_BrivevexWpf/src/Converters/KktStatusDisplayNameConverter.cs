@@ -26,14 +26,14 @@ namespace Brivevex.Wpf.Converters
 
                 switch (state)
                 {
-                    case Core.Kkt.KktFnState.Open:
+                    case Core.Kkt.KktFnState.KktRegistred:
                     case Core.Kkt.KktFnState.PrintDocument:
                     case Core.Kkt.KktFnState.OpenedShift:
                     case Core.Kkt.KktFnState.CloseShiftCheck:
                         return "Готова к работе";
 
-                    case Core.Kkt.KktFnState.RegisterFn:
-                    case Core.Kkt.KktFnState.UnRegisterFn:
+                    case Core.Kkt.KktFnState.FnNotRegistred:
+                    case Core.Kkt.KktFnState.CanReadFn:
                         return "Требует регистрационных действий";
 
 

@@ -11,5 +11,13 @@ namespace Brivevex.Wpf.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8090/")]
+        public string UpdateServerAddress {
+            get {
+                return ((string)(this["UpdateServerAddress"]));
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 using Brivevex.Core.Kkt;
 using Brivevex.Core.Kkt.ENUMS;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Controls.VersionControlContext;
+using static Brivevex.Wpf.Controls.VersionControlContext;
 using Brivevex.Wpf.ViewModel;
 using System;
 

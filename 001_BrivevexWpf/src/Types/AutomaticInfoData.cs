@@ -1,5 +1,4 @@
 using System.Windows;
-using Brivevex.Core.Kkt.Types;
 using Brivevex.Wpf.ViewModel;
 using Brivevex.Core.Constants;
 

@@ -1,5 +1,4 @@
 using Brivevex.Core;
-using Brivevex.Core.Print;
 
 namespace Brivevex.Wpf.Types
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Brivevex.Wpf.ViewModel;
 using NLog;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Common;
 using System.Windows.Threading;
 using System.Windows;
 using Brivevex.Wpf.Windows;

@@ -1,6 +1,3 @@
-using Brivevex.Types;
-using Brivevex.Wpf.Types.ViewModel;
-using Brivevex.Wpf.UserControls;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

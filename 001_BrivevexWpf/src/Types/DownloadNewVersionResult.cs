@@ -14,7 +14,7 @@ namespace Brivevex.Wpf.Types
 		/// <summary>
 		/// A failure is always reported as UnknownError, and DownloadedPathName stays null.
 		/// </summary>
-		public DownloadNewVersionResult(Exception exception) : base(exception, OperationResultState.UnknownError)
+		public DownloadNewVersionResult(Exception exception) : base(exception, OperationResultState.UnKnown)
 		{
 			
 		}

@@ -1,6 +1,5 @@
 using System.Linq;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Common;
 using Brivevex.Wpf.Types.PopUpDataContexs;
 
 namespace Brivevex.Wpf.Types

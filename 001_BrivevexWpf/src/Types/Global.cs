@@ -17,8 +17,8 @@ namespace Brivevex.Wpf.Types
             // storage state counts as ready.
             switch (fnState)
             {
-                case KktFnState.UnKnown:
-                case KktFnState.NotRegistered:
+                case KktFnState.NotFound:
+                case KktFnState.FnNotRegistred:
                     return false;
                 default:
                     return true;

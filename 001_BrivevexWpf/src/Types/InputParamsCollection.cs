@@ -1,5 +1,3 @@
-using Brivevex.Types;
-using Brivevex.Wpf.Types.ViewModel;
 using Brivevex.Wpf.ViewModel;
 using NLog;
 using System;

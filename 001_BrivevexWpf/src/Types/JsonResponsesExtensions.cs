@@ -1,5 +1,4 @@
 using Brivevex.Core.Kkt;
-using Brivevex.Core.Kkt.Ffd105.Tags;
 
 namespace Brivevex.Wpf.Types
 {

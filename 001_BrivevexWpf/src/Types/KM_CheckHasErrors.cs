@@ -30,7 +30,7 @@ namespace Brivevex.Wpf.Types
         }
 
         #region ctor
-        public KM_CheckHasErrors() : base(useTimer: true) { }
+        public KM_CheckHasErrors() : base(true) { }
         #endregion
 
         #region Commands

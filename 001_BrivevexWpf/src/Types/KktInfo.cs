@@ -9,7 +9,6 @@ using Brivevex.Wpf.ViewModel;
 using NLog;
 using System.Threading.Tasks;
 using Brivevex.Core.Kkt.Commands;
-using Brivevex.DataBase.Interface;
 using System.Windows.Markup;
 
 namespace Brivevex.Wpf.Types

@@ -4,8 +4,6 @@ using Brivevex.Core.Kkt.Commands;
 using Brivevex.DataBase.IO;
 using Brivevex.Wpf.ViewModel;
 using System;
-using Brivevex.Core.KktObjects;
-using Brivevex.Wpf.Tags;
 
 namespace Brivevex.Wpf.Types
 {
@@ -100,7 +98,7 @@ namespace Brivevex.Wpf.Types
                                 KktIndex = KktIndex.AgentMode;
                                 break;
                             case "5":
-                                KktIndex = KktIndex.InternetMode;
+                                KktIndex = KktIndex.Internet;
                                 break;
 
                         }
@@ -120,7 +118,7 @@ namespace Brivevex.Wpf.Types
                                 KktIndex = KktIndex.AgentMode;
                                 break;
                             case "5":
-                                KktIndex = KktIndex.InternetMode;
+                                KktIndex = KktIndex.Internet;
                                 break;
                         }
                     }

@@ -7,13 +7,13 @@ namespace Brivevex.Wpf.Types
     /// </summary>
     public class MarkerCodeInput : TagValueStringInput
     {
-        public MarkerCodeInput() : base(maxLength: 2000)
+        public MarkerCodeInput() : base(2000)
         {
            
         }
 
         public MarkerCodeInput(object paramContext, string contextPropertyName) : 
-            base(maxLength: 2000, paramContext, contextPropertyName)
+            base(2000, paramContext, contextPropertyName)
         {
        
         }

@@ -25,7 +25,7 @@ namespace Brivevex.Wpf.Types
 			}
 		}
 
-		public static void PrintToPdf(this Table table, string title, string fileName)
+		public static void PrintToPdf(this Table table, string title, string fileName = null)
 		{
 			PrintDialog printDialog = new PrintDialog();
 

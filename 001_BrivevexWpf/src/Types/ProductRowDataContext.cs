@@ -281,7 +281,7 @@ namespace Brivevex.Wpf.Types
       m_Name.AllowEmptyInput = false;
       m_Validator.AddNotEmptyInputCheck(m_Name);
 
-      IsFfd12 = App.Context.SelectedKkt.LastResponse.ParseFfdVersion() == Brivevex.Core.Kkt.ENUMS.FfdVersion._1_2;
+      IsFfd12 = App.Context.SelectedKkt.LastResponse.ParseFfdVersion() == Brivevex.Core.Kkt.ENUMS.FfdVersion.v_1_2;
       // Ставка НДС
       NDS = new ComboBoxTagValuesContext(1199);
       NDS.ValuesCollection = new ComboBoxTagValuesCollection
@@ -289,32 +289,32 @@ namespace Brivevex.Wpf.Types
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "НДС 10%",
-          Value = Brivevex.Core.Kkt.NDS.Vat10.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS._10.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "НДС 20%",
-          Value = Brivevex.Core.Kkt.NDS.Vat20.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS._20.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "НДС 0%",
-          Value = Brivevex.Core.Kkt.NDS.Vat0.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS._0.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "НДС не облагается",
-          Value = Brivevex.Core.Kkt.NDS.NoVat.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS.No.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "Вычисленный НДС 10% от 110% суммы",
-          Value = Brivevex.Core.Kkt.NDS.CalcVat10.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS._10_110.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1199)
         {
           Title = "Вычисленный НДС 20% от 120% суммы",
-          Value = Brivevex.Core.Kkt.NDS.CalcVat20.ToPostValue(),
+          Value = Brivevex.Core.Kkt.NDS._20_120.ToPostValue(),
         }
       };
       // Each combo box is registered under its tag number and subscribed, so a selection change
@@ -331,32 +331,32 @@ namespace Brivevex.Wpf.Types
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Предоплата 100%",
-          Value = Brivevex.Core.Kkt.PAYMENT.FULLPREPAYMENT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.ADVANCED_PAYMENT_100.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Предоплата",
-          Value = Brivevex.Core.Kkt.PAYMENT.PREPAYMENT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.ADVANCED_PAYMENT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Аванс",
-          Value = Brivevex.Core.Kkt.PAYMENT.ADVANCE.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.IMPREST.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Полный расчет",
-          Value = Brivevex.Core.Kkt.PAYMENT.FULLCALC.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.FULL_SETTLE.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Частичный расчет",
-          Value = Brivevex.Core.Kkt.PAYMENT.PARTIALCALC.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.PARTIAL_SETTLE_AND_CREDIT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Передача в кредит",
-          Value = Brivevex.Core.Kkt.PAYMENT.TRANSFER.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.CREDIT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
@@ -376,97 +376,97 @@ namespace Brivevex.Wpf.Types
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Товар",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_GOODS.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.PRODUCT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Подакцизный товар",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_EXCISE_GOODS.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.EXCISE_PRODUCT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Работа",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_WORK.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.WORK.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Услуга",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_SERVICE.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.SERVICE.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Ставка азартной игры",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_GAMBLING_TAX.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.GAMBLING_ENTRY.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Выигрыш азартной игры",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_GAMBLING_PAYMENT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.GAMBLING_WIN.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Лотерейный билет",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_LOTTERY.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.LOTTERY_ENTRY.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Выигрыш лотереи",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_LOTTERY_PAYMENT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.LOTTERY_WIN.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Предоставление РИД",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_IP_RIGHT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.GRANTING_RI.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Платеж",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_PAYMENT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Агентское вознаграждение",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_AGENT_COMMISSION.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.AGENT_PAYMENT.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Составной предмет расчета",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_COMPOSITE.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.COMPLEX.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Иной предмет расчета",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_OTHER_PAYMENT_SUBJECT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.OTHER.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Имущественное право",
-          Value = Brivevex.Core.Kkt.SUBJECT.SUBJ_PROPERTY_RIGHT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.PROPERTY.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Внереализационный доход",
-          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT_SUBJECT_NON_OPERATING_GAIN.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.NON_OPER_INCOME.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Страховые взносы",
-          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT_SUBJECT_INCSURANCE_PREMIUM_PAYERS.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.INSURANCE.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Торговый сбор",
-          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT_SUBJECT_TRADE_FEE.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.SALES_TAX.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Курортный сбор",
-          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT_SUBJECT_RESORT_FEE.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.RESORT_TAX.ToPostValue(),
         },
         new InputParams.TagValueStringInputComboboxItem(1212)
         {
           Title = "Залог",
-          Value = Brivevex.Core.Kkt.SUBJECT.PAYMENT_SUBJECT_DEPOSIT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.SUBJECT.PAWN.ToPostValue(),
         }
       };
       this.m_KeyValuePairs.Add(1212, Subject);      
@@ -701,18 +701,18 @@ namespace Brivevex.Wpf.Types
       }
       switch(selectedNDS.Value)
       {
-        case Brivevex.Core.Kkt.NDS.Vat20: 
-        case Brivevex.Core.Kkt.NDS.CalcVat20:
+        case Brivevex.Core.Kkt.NDS._20: 
+        case Brivevex.Core.Kkt.NDS._20_120:
           // The 20% of price times count is rounded to 2 places. Example: price 150.00 and count 3
           // give 450 / 100 * 20 = 90.00. The CalcVat rates use the same formula.
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() / 100 * 20, 2).ToString();
           break;
-        case Brivevex.Core.Kkt.NDS.Vat10:
-        case Brivevex.Core.Kkt.NDS.CalcVat10:
+        case Brivevex.Core.Kkt.NDS._10:
+        case Brivevex.Core.Kkt.NDS._10_110:
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() / 100 * 10, 2).ToString();
           break;
-        case Brivevex.Core.Kkt.NDS.Vat0:
-        case Brivevex.Core.Kkt.NDS.NoVat:
+        case Brivevex.Core.Kkt.NDS._0:
+        case Brivevex.Core.Kkt.NDS.No:
           // For 0% and no-VAT, the field receives the full price times count, not a zero tax.
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal(), 2).ToString();
           break;

@@ -1,5 +1,4 @@
 using System;
-using Brivevex.Core.Commands;
 using Brivevex.Core.Constants;
 using Brivevex.Core.Kkt;
 

@@ -56,7 +56,7 @@ namespace Brivevex.Wpf.Types
         private void InitInputs()
         {
             this.Total = new MoneyInput { Data = "0" };
-            this.SummsCollection = new PartialSummCollection { new PartialSumm(Core.Model.PaymentType.Cash) };
+            this.SummsCollection = new PartialSummCollection { new PartialSumm(PaymentType.Cash) };
             SubscribeSumms(this.SummsCollection, true);
         }
         private void SubscribeSumms(PartialSummCollection collection, bool subscribe)

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
-using Brivevex.Wpf.Types.ViewModel;
 using Brivevex.Wpf.ViewModel;
 using Newtonsoft.Json.Linq;
 

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Brivevex.Core.Helpers;
 
 namespace Brivevex.Wpf.Types
 {

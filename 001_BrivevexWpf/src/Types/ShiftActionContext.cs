@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Brivevex.Interfaces;
-using Brivevex.Types;
 using Brivevex.Wpf;
 using Brivevex.Wpf.Commands;
 using Brivevex.Wpf.Types;
-using Brivevex.Wpf.UserControls;
 using Brivevex.Wpf.View.Pages;
-using Brivevex.Wpf.Types.ViewModel;
 using NLog;
 using Brivevex.Core.Kkt.Commands.OpenShift;
 using Brivevex.Core.Kkt;
@@ -227,7 +223,7 @@ namespace Brivevex.Wpf.Types
             try
             {
                 var collection = CashiersCollectionFile.Load()?.Items;
-                collection = collection ?? Enumerable.Empty<CashierInfo>();
+                collection = collection ?? Array.Empty<CashierInfo>();
                 if (collection.Any())
                 {
                     var dataCollection = new ComboBoxBoolParamsCollection();

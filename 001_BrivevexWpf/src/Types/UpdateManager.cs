@@ -92,7 +92,7 @@ namespace Brivevex.Wpf.Types
 
                 bool fileExists = File.Exists(filename);
                 byte[] installerBytes = fileExists ? File.ReadAllBytes(filename) : this.Repository.GetLastInstaller();                
-                string actualMD5 = Global.GetMD5Hash(installerBytes);
+                string actualMD5 = Brivevex.Core.Global.GetMD5Hash(installerBytes);
 
                 // Проверка соответствия хэша
                 bool isValid = IsCheckSumMatch(lastRevisionInfo.CheckSum, actualMD5);
@@ -101,7 +101,7 @@ namespace Brivevex.Wpf.Types
                     if (fileExists)
                     {
                         installerBytes = this.Repository.GetLastInstaller();
-                        actualMD5 = Global.GetMD5Hash(installerBytes);
+                        actualMD5 = Brivevex.Core.Global.GetMD5Hash(installerBytes);
                         isValid = IsCheckSumMatch(lastRevisionInfo.CheckSum, actualMD5);
                     }
                     if (!isValid)

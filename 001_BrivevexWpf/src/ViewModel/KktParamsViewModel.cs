@@ -195,7 +195,7 @@ namespace Brivevex.Wpf.ViewModel
                 var signs = new List<string>();
 
                 //Применение на автоматическом устройстве
-                if (App.Context.FfdVersion == FfdVersion.Version_1_2)
+                if (App.Context.FfdVersion == FfdVersion.v_1_2)
                 {
                     // Example: AutomaticGadget, Aktsiz and Loto ticked under 1.2 give ["1", "6",
                     // "11"].
@@ -234,7 +234,7 @@ namespace Brivevex.Wpf.ViewModel
             {
                 var signs = new List<string>();
                 //Режим обработки
-                if (App.Context.FfdVersion == FfdVersion.Version_1_2)
+                if (App.Context.FfdVersion == FfdVersion.v_1_2)
                 {
                     //Автономный режим
                     if (AutonomusMode)

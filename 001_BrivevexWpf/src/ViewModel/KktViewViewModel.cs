@@ -372,11 +372,11 @@ namespace Brivevex.Wpf.ViewModel
 			ValuesCollection = new ComboBoxBoolParamsCollection {
 				new ComboBoxBoolValueParam{
 					Title = "ФФД 1.2",
-					Value = FfdVersion.V1_2
+					Value = FfdVersion.v_1_2
 					},
 				new ComboBoxBoolValueParam{
 					Title = "ФФД 1.1",
-					Value = FfdVersion.V1_1
+					Value = FfdVersion.v_1_1
 					}							
 			},
 			SelectedIndex=0,
@@ -405,7 +405,7 @@ namespace Brivevex.Wpf.ViewModel
 			// Subscribes before the index is set, so that setting SelectedIndex can reach the
 			// handler and push the choice into FfdVersion.
 			SubscribeFfdVersionChanged(m_FfdRegisterVersion, true);
-			int ffdVersionSelectedIndex = m_FfdRegisterVersion.FindIndexByValue(FfdVersion.V1_2);
+			int ffdVersionSelectedIndex = m_FfdRegisterVersion.FindIndexByValue(FfdVersion.v_1_2);
 			if (ffdVersionSelectedIndex >= 0)
 			{
 				m_FfdRegisterVersion.SelectedIndex = ffdVersionSelectedIndex;
@@ -464,7 +464,7 @@ namespace Brivevex.Wpf.ViewModel
 			Zn = statusResp?.KKT_SERIAL;
 			KktStatus = statusResp?.KKT_STATE ?? default(KktFnState);
 			// With no status response the clock shows DateTime.MinValue instead of throwing.
-			KktTime = statusResp != null ? Global.ParseUnixTime(statusResp.KKT_TIME) : DateTime.MinValue; 
+			KktTime = statusResp != null ? Brivevex.Core.Global.ParseUnixTime(statusResp.KKT_TIME) : DateTime.MinValue; 
 			ShiftStatus = statusResp?.SHIFT_STATE?.ParseShiftStatus() ?? default(ShiftStatus);
 
 			var fnSataus = App.Context?.SelectedKkt?.FnStatus;
@@ -616,7 +616,7 @@ namespace Brivevex.Wpf.ViewModel
 					HasLastDocInfo = true;
 
 					LastDocNumber = receiptData.FD_ID;
-					LastDocDateTime = Global.ParseUnixTime(receiptData._1012);
+					LastDocDateTime = Brivevex.Core.Global.ParseUnixTime(receiptData._1012);
 					LastDocSumm = string.Empty;
 
 					if (IsReceipt)
@@ -657,8 +657,8 @@ namespace Brivevex.Wpf.ViewModel
 		{
 			switch (fnState)
 			{
-				case KktFnState.OpenStateFn:
-				case KktFnState.PostFiscalStateFn:
+				case KktFnState.KktRegistred:
+				case KktFnState.CanReadFn:
 					return true;
 			}
 			return false;

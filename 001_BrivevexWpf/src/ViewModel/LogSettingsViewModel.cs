@@ -54,7 +54,7 @@ namespace Brivevex.Wpf.ViewModel
             }
             catch (Exception ex)
             {
-                this.Logger.Error(ex, $"Не удалось сохранить настройки логирования по адресу '{LogFolder}'");
+                Logger.Error(ex, $"Не удалось сохранить настройки логирования по адресу '{LogFolder}'");
                 App.ShowErrorMessage("Не удалось сохранить настройки", "Ошибка");
             }
         }

@@ -375,17 +375,17 @@ namespace Brivevex.Wpf.ViewModel
 
             switch (ffdVersion)
             {
-                case ENUMS.FfdVersion.FFD_1_0:
+                case ENUMS.FfdVersion.v_1_0:
                     this.FfdVersion.ValuesCollection.SelectedIndex = 0;
                     break;
-                case ENUMS.FfdVersion.FFD_1_1:
+                case ENUMS.FfdVersion.v_1_1:
                     this.FfdVersion.ValuesCollection.SelectedIndex = 1;
                     break;
-                case ENUMS.FfdVersion.FFD_1_2:
+                case ENUMS.FfdVersion.v_1_2:
                     this.FfdVersion.ValuesCollection.SelectedIndex = 2;
                     break;
 
-                case ENUMS.FfdVersion.UNKNOWN:
+                case ENUMS.FfdVersion.UnKnown:
                 default:
                     this.FfdVersion.ValuesCollection.SelectedIndex = 1;
                     break;
@@ -394,7 +394,7 @@ namespace Brivevex.Wpf.ViewModel
             // Whatever the switch above chose is overwritten here: FFD 1.2 selects index 1 ("1.2")
             // and every other version selects index 0 ("1.1"). The collection holds only two
             // items, so the switch's index 2 would point past the end.
-            if (ffdVersion == ENUMS.FfdVersion.FFD_1_2)
+            if (ffdVersion == ENUMS.FfdVersion.v_1_2)
             {
                 this.FfdVersion.ValuesCollection.SelectedIndex = 1;
             }
@@ -427,7 +427,7 @@ namespace Brivevex.Wpf.ViewModel
                     new ComboBoxBoolValueParam(this, nameof(this.SelectedReasonData))
                         {
                             Title = "Замена фискального накопителя",
-                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FnChanged, KktReasonCode = REREG_REASON.FnChanged.ToPostValue(),
+                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FnChanged, KktReasonCode = REREG_REASON.FN.ToPostValue(),
                                 VisibleSteps = new ReRegistrationStep[]
                                            {
                                                ReRegistrationStep.Reason,
@@ -442,7 +442,7 @@ namespace Brivevex.Wpf.ViewModel
                             Value = new ReasonDataContext
                                         {
                                             Reason = ReRegistrionReason.KKtAddressChanged,
-                                            KktReasonCode = REREG_REASON.AddressChanged.ToPostValue(),
+                                            KktReasonCode = REREG_REASON.ADDRESS.ToPostValue(),
                                             VisibleSteps = new ReRegistrationStep[]
                                                                {
                                                                    ReRegistrationStep.Reason,
@@ -455,7 +455,7 @@ namespace Brivevex.Wpf.ViewModel
                     new ComboBoxBoolValueParam(this, nameof(this.SelectedReasonData))
                         {
                             Title = "Смена оператора фискальных данных",
-                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FiscalOperatorChanged, KktReasonCode = REREG_REASON.FiscalOperatorChanged.ToPostValue(),
+                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FiscalOperatorChanged, KktReasonCode = REREG_REASON.OFD.ToPostValue(),
                                 VisibleSteps = new ReRegistrationStep[]
                                            {
                                                ReRegistrationStep.Reason,
@@ -468,7 +468,7 @@ namespace Brivevex.Wpf.ViewModel
                     new ComboBoxBoolValueParam(this, nameof(this.SelectedReasonData))
                         {
                             Title = "Переход ККТ из автономного режима в обычный",
-                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FromAutoToCommon, KktReasonCode = REREG_REASON.FromAutoToCommon.ToPostValue(),
+                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.FromAutoToCommon, KktReasonCode = REREG_REASON.FROM_AUTONOMUS.ToPostValue(),
                                 VisibleSteps = new ReRegistrationStep[]
                                            {
                                                ReRegistrationStep.Reason,
@@ -479,7 +479,7 @@ namespace Brivevex.Wpf.ViewModel
                     new ComboBoxBoolValueParam(this, nameof(this.SelectedReasonData))
                         {
                             Title = "Переход ККТ из обычного режима в автономный",
-                            Value = new ReasonDataContext {Reason = ReRegistrionReason.FromCommonToAuto, KktReasonCode = REREG_REASON.FromCommonToAuto.ToPostValue(),
+                            Value = new ReasonDataContext {Reason = ReRegistrionReason.FromCommonToAuto, KktReasonCode = REREG_REASON.TO_AUTONOMUS.ToPostValue(),
                                 VisibleSteps = new ReRegistrationStep[]
                                            {
                                                ReRegistrationStep.Reason,
@@ -490,7 +490,7 @@ namespace Brivevex.Wpf.ViewModel
                     new ComboBoxBoolValueParam(this, nameof(this.SelectedReasonData))
                         {
                             Title = "Изменение наименования пользователя ККТ",
-                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.KktNameChanged, KktReasonCode = REREG_REASON.KktNameChanged.ToPostValue(),
+                            Value = new ReasonDataContext{  Reason = ReRegistrionReason.KktNameChanged, KktReasonCode = REREG_REASON.USER_NAME.ToPostValue(),
                                 VisibleSteps = new ReRegistrationStep[]
                                            {
                                                ReRegistrationStep.Reason,
@@ -505,7 +505,7 @@ namespace Brivevex.Wpf.ViewModel
                             Value = new ReasonDataContext
                                         {
                                             Reason = ReRegistrionReason.Other,
-                                            KktReasonCode = REREG_REASON.Other.ToPostValue(),
+                                            KktReasonCode = REREG_REASON.OTHERS.ToPostValue(),
                                             VisibleSteps = new ReRegistrationStep[]
                                                                {
                                                                    ReRegistrationStep.Reason,
@@ -553,9 +553,9 @@ namespace Brivevex.Wpf.ViewModel
                 // A globally selected FFD version wins over the device's reported one, and FFD 1.1
                 // is the last fallback. UpdateRegistrationInfo uses only the device's version, so
                 // the prefill and the submit can disagree.
-                var ffdVersion = App.Context.FfdVersion ?? lastResponse?.ParseFfdVersion() ?? ENUMS.FfdVersion.FFD_1_1;
+                var ffdVersion = App.Context.FfdVersion ?? lastResponse?.ParseFfdVersion() ?? ENUMS.FfdVersion.v_1_1;
 
-                bool isF12 = ffdVersion == ENUMS.FfdVersion.FFD_1_2;
+                bool isF12 = ffdVersion == ENUMS.FfdVersion.v_1_2;
 
                 var orgData = OrgParamsContext?.SelectedValues;
                 var kktData = KktParamsContext?.SelectedValues;
@@ -582,7 +582,7 @@ namespace Brivevex.Wpf.ViewModel
                 // For FFD 1.0 the reason code also goes into 1101. Most reasons below overwrite
                 // 1101 with a fixed code, but KKtAddressChanged, KktNameChanged and Other leave it
                 // as set here.
-                if (ffdVersion == ENUMS.FfdVersion.FFD_1_0)
+                if (ffdVersion == ENUMS.FfdVersion.v_1_0)
                 {
                     cmdData._1101 = this.SelectedReasonData.KktReasonCode;
                 }
@@ -765,9 +765,9 @@ namespace Brivevex.Wpf.ViewModel
         {
             try
             {
-                var ffdVersion = App.Context.SelectedKkt?.LastResponse?.ParseFfdVersion() ?? ENUMS.FfdVersion.FFD_1_1;
+                var ffdVersion = App.Context.SelectedKkt?.LastResponse?.ParseFfdVersion() ?? ENUMS.FfdVersion.v_1_1;
 
-                bool isF12 = ffdVersion == ENUMS.FfdVersion.FFD_1_2;
+                bool isF12 = ffdVersion == ENUMS.FfdVersion.v_1_2;
 
 
                 this.m_currentRegistrationInfo = App.Context?.SelectedKkt?.RegistrationInfo?.LastRegistrationResponse;
@@ -832,7 +832,7 @@ namespace Brivevex.Wpf.ViewModel
                         {
                             case "Services":
 
-                                if (ffdVersion == ENUMS.FfdVersion.FFD_1_1 || ffdVersion == ENUMS.FfdVersion.FFD_1_0)
+                                if (ffdVersion == ENUMS.FfdVersion.v_1_1 || ffdVersion == ENUMS.FfdVersion.v_1_0)
                                 {
                                     // Services and Intenet are read from MODE only for FFD
                                     // 1.0/1.1. For 1.2 these flags come from tag 1290 in the loop
@@ -850,7 +850,7 @@ namespace Brivevex.Wpf.ViewModel
                                 break;
 
                             case "Intenet":
-                                if (ffdVersion == ENUMS.FfdVersion.FFD_1_1 || ffdVersion == ENUMS.FfdVersion.FFD_1_0)
+                                if (ffdVersion == ENUMS.FfdVersion.v_1_1 || ffdVersion == ENUMS.FfdVersion.v_1_0)
                                 {
                                     modeCb.Data = modes.Any(m => m == "5");
                                 }

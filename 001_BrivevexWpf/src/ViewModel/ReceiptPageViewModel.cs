@@ -233,7 +233,7 @@ namespace Brivevex.Wpf.ViewModel
 					throw new InvalidOperationException("Kkt registration state required");
 				}
 
-				bool is_ffd_1_2 = App.Context.SelectedKkt.LastResponse.ParseFfdVersion() == FfdVersion.FFD_1_2;
+				bool is_ffd_1_2 = App.Context.SelectedKkt.LastResponse.ParseFfdVersion() == FfdVersion.v_1_2;
 				if (is_ffd_1_2)
 				{
 					// Marking codes are checked only for FFD 1.2 registers. When any code fails,
@@ -820,62 +820,62 @@ namespace Brivevex.Wpf.ViewModel
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Получение денежных средств от покупателя",
-					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product , OperationType = OPERATION_TYPE.Income }
+					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product , OperationType = OPERATION_TYPE.INCOME }
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Возврат денежных средств, полученных от покупателя",
-					Value = new ReceiptTypeInfo{ ReceiptType =ReceiptType.Product , OperationType = OPERATION_TYPE.IncomeReturn }
+					Value = new ReceiptTypeInfo{ ReceiptType =ReceiptType.Product , OperationType = OPERATION_TYPE.INCOME_RETURN }
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "БСО приход",
-					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.Income}
+					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.INCOME}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "БСО расход",
-					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.Consumption}
+					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.EXPENSE}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Авансовый платеж от покупателя",
-					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.Income}
+					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.INCOME}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Возврат аванса",
-					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.ConsumptionCorrection}
+					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.EXPENSE_RETURN}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Чек коррекции/приход",
-					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.Income}
+					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.INCOME}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Чек коррекции/расход",
-					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.Consumption}
+					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.EXPENSE}
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "БСО коррекции/приход",
-					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.Income }
+					Value = new ReceiptTypeInfo{ IsBso = true, ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.INCOME }
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "БСО коррекции/расход",
-					Value = new ReceiptTypeInfo{IsBso = true, ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.Consumption }
+					Value = new ReceiptTypeInfo{IsBso = true, ReceiptType = ReceiptType.Correction, OperationType = OPERATION_TYPE.EXPENSE }
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Выдача денежных средств покупателю",
-					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.Consumption }
+					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.EXPENSE }
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Возврат денежных средств, выданных покупателю",
-					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.ConsumptionCorrection }
+					Value = new ReceiptTypeInfo{ ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.EXPENSE_RETURN }
 				},
 
 
@@ -983,32 +983,32 @@ namespace Brivevex.Wpf.ViewModel
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Общая система налогообложения",
-					Value = TAX_TYPE.ObshayaSystemaNalogooblozheniya
+					Value = TAX_TYPE.COMMON
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Упрощенная система налогообложения (доход)",
-					Value = TAX_TYPE.UproshennayaSystemaNalogooblozheniyaDoxody
+					Value = TAX_TYPE.SIMPLIFIED_INCOME
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Упрощенная система налогообложения (доход минус расход)",
-					Value = TAX_TYPE.UproshennayaSystemaNalogooblozheniyaDoxodyMinusRashody
+					Value = TAX_TYPE.SIMPLIFIED_INCOME_OUTGO
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Единый налог на вмененный доход",
-					Value = TAX_TYPE.EdinyNalogVmenenyDoxod
+					Value = TAX_TYPE.UTII
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Единый сельскохозяйственный налог",
-					Value = TAX_TYPE.EdinyaSelskoxozyaystvennyNalog
+					Value = TAX_TYPE.SINGLE_AGRI_TAX
 				},
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Патентная система налогообложения",
-					Value = TAX_TYPE.PatentnayaSystemaNalogooblozheniya
+					Value = TAX_TYPE.PATENT
 				},
 			};
 			TaxTypeInput.AllowEmptyInput = false;
@@ -1286,17 +1286,17 @@ namespace Brivevex.Wpf.ViewModel
 
 				switch (ndsSumm.Key)
 				{
-					case NDS.None: requestData._1106 = ndsPostValue; break;
+					case NDS._20: requestData._1102 = ndsPostValue; break;
 
-					case NDS.NDS_18: requestData._1103 = ndsPostValue; break;
+					case NDS._10: requestData._1103 = ndsPostValue; break;
 
-					case NDS.NDS_18_118: requestData._1106 = ndsPostValue; break;
+					case NDS._0: requestData._1104 = ndsPostValue; break;
 
-					case NDS.NDS_20: requestData._1107 = ndsPostValue; break;
+					case NDS.No: requestData._1105 = ndsPostValue; break;
 
-					case NDS.NDS_10: requestData._1104 = ndsPostValue; break;
+					case NDS._20_120: requestData._1106 = ndsPostValue; break;
 
-					case NDS.NDS_10_110: requestData._1105 = ndsPostValue; break;
+					case NDS._10_110: requestData._1107 = ndsPostValue; break;
 
 					default: throw new NotImplementedException($"NDS type '{ndsSumm.Key}' is not implemented");
 				}
@@ -1478,7 +1478,7 @@ namespace Brivevex.Wpf.ViewModel
 			// Prepaid partial sums are excluded from the comparison. For example, with a total of
 			// 1000, Cashless 700 plus Prepaid 300 gives 700, so the totals do not match. Cashless
 			// 1000 gives a match.
-			long products = PartialSumms.Where(s => s.SelectedType != PaymentType.Prepaid).Sum(s => s.Value.AsLong());
+			long products = PartialSumms.Where(s => s.SelectedType != PaymentType.PrePayment).Sum(s => s.Value.AsLong());
 
 			IsTotalMatch = products == total;
 			IsTotalValid = IsTotalMatch;
@@ -1793,7 +1793,7 @@ namespace Brivevex.Wpf.ViewModel
 						// Failed and adds one error.
 						if (response.IsOK && response.DATA._2106 == "15")
 						{
-							App.Current.Dispatcher.Invoke(() => item.CheckMCSTatus = ItemCheckMCStatus.Passed);
+							App.Current.Dispatcher.Invoke(() => item.CheckMCSTatus = ItemCheckMCStatus.Success);
 						}
 						else
 						{

@@ -136,7 +136,7 @@ namespace Brivevex.Wpf.ViewModel
 				var writeCommandResponse = new WriteParamsCommand( KktHost ).Execute(
 					new WriteParamsRequestData
 					{
-						KKT_TIME = Global.ToUnixTime( regDate ),
+						KKT_TIME = Brivevex.Core.Global.ToUnixTime( regDate ),
 						OFD_URL = offdSite
 					} );
 
@@ -146,9 +146,9 @@ namespace Brivevex.Wpf.ViewModel
 				var last = App.Context.SelectedKkt?.LastResponse;
 
 				// Without a known FFD version, the request is built as for 1.2.
-				var ffdVer = App.Context.FfdVersion ?? FfdVersion.VER_1_2;
+				var ffdVer = App.Context.FfdVersion ?? FfdVersion.v_1_2;
 
-				bool isFFD_1_2 = ffdVer == FfdVersion.VER_1_2;
+				bool isFFD_1_2 = ffdVer == FfdVersion.v_1_2;
 				// Starts from the OFD address the device last reported. If it differs from the
 				// address just written, the written one replaces it, so the report always shows
 				// the address that was sent.
@@ -161,13 +161,13 @@ namespace Brivevex.Wpf.ViewModel
 				var responseCommand = new RegisterKktCommand( KktHost );
 				var requestCommand = new RegistrationRequestData();
 
-				if (ffdVer == FfdVersion.VER_2_0 || ffdVer == FfdVersion.VER_3_0)
+				if (ffdVer == FfdVersion.v_2_0 || ffdVer == FfdVersion.v_3_0)
 				{
 					requestCommand.SetTag( KktParamsContext.AgentFlags );
 				}
 
 				requestCommand._1021 = cashierName;
-				requestCommand._1012 = Global.ToUnixTime( regDate );
+				requestCommand._1012 = Brivevex.Core.Global.ToUnixTime( regDate );
 				requestCommand._1209 = ffdVer.ToPostValue();
 				requestCommand._1060 = Tags._1060; //сайт ФНС России
 
@@ -224,7 +224,7 @@ namespace Brivevex.Wpf.ViewModel
 					//добавить в массив бит “1: признак шифрования”
 					var list = new List<string>( requestCommand.MODE );
 
-					if (ffdVer == FfdVersion.VER_1_2)
+					if (ffdVer == FfdVersion.v_1_2)
 					{
 						if (ofdParams.IsEncodeData)
 						{

@@ -7,11 +7,14 @@ namespace Brivevex.Core.Kkt
         /// </summary>
         NotFound = 0,
         /// <summary>
-        /// The later members take 1 to 4 from their order, so inserting one shifts the rest.
+        /// The later members take 1 to 7 from their order, so inserting one shifts the rest.
         /// </summary>
         FnNotRegistred,
         KktRegistred,
         SendOfdWithoutFfd,
-        CanReadFn
+        CanReadFn,
+        PrintDocument,
+        OpenedShift,
+        CloseShiftCheck
     }
 }

@@ -51,7 +51,7 @@ namespace Brivevex.Wpf.Types.Fakes
                 var bytes = File.ReadAllBytes(lastInstaller);
                 // FileSizeKb uses integer division and truncates, e.g. 1,500,000 bytes gives 1464,
                 // and a file under 1024 bytes gives 0.
-                IRevisionInfo revisionInfo = new FakeReleaseMsiRevisionInfo() { DateTime = msiInfo.DateTime, Version = msiInfo.Version, CheckSum = Global.GetMD5Hash(bytes), FileSizeKb = bytes.Length / 1024 };
+                IRevisionInfo revisionInfo = new FakeReleaseMsiRevisionInfo() { DateTime = msiInfo.DateTime, Version = msiInfo.Version, CheckSum = Brivevex.Core.Global.GetMD5Hash(bytes), FileSizeKb = bytes.Length / 1024 };
 
                 return revisionInfo;
             }

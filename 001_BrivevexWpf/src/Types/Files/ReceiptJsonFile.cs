@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 
 using Brivevex.DataBase.IO;
 using Brivevex.Wpf.Types.OperationResults;
-using Brivevex.Wpf.Utils;
 using Brivevex.Wpf.ViewModel;
 
 namespace Brivevex.Wpf.Types.Files

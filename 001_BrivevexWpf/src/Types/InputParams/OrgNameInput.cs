@@ -1,4 +1,3 @@
-using Brivevex.Wpf.Configuration;
 
 namespace Brivevex.Wpf.Types.InputParams
 {

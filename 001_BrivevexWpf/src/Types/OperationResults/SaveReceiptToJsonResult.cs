@@ -10,11 +10,11 @@ namespace Brivevex.Wpf.Types.OperationResults
     {
         public string FilePathName { get; set; }
 
-        public SaveReceiptToJsonResult(string fileName) : base(OperationResultState.NORMAL)
+        public SaveReceiptToJsonResult(string fileName) : base(OperationResultState.Success)
         {
             FilePathName = fileName;
         }
 
-        public SaveReceiptToJsonResult(System.Exception ex) : base(ex, OperationResultState.ERROR) { }
+        public SaveReceiptToJsonResult(System.Exception ex) : base(ex, OperationResultState.Error) { }
     }
 }

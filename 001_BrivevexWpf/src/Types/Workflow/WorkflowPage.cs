@@ -5,9 +5,7 @@ using System.Windows.Controls;
 
 using Brivevex.Core;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Configuration;
 using Brivevex.Wpf.Controls;
-using Brivevex.Wpf.Pages;
 using Brivevex.Wpf.ViewModel;
 
 using NLog;

@@ -1,11 +1,8 @@
-using Brivevex.DataBase.Configuration;
 using Brivevex.Wpf.Commands;
-using Brivevex.Wpf.Resources;
 using Brivevex.Wpf.Types;
 using Brivevex.Wpf.Types.Workflow;
 using System.Windows;
 using System.Windows.Controls;
-using static Brivevex.Wpf.Resources.StringResources;
 
 namespace Brivevex.Wpf.View.Pages
 {

@@ -1,20 +1,13 @@
-using Lanriren.Extensions.Tasks;
 using Brivevex.Wpf.Commands;
 using Brivevex.Wpf.Controls;
-using Brivevex.Wpf.Representation;
 using Brivevex.Wpf.Types;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Brivevex.Wpf;
-using Brivevex.Wpf.Resources;
 using Brivevex.Wpf.Types.Workflow;
-using Brivevex.Core.Kkt.Cashiers;
-using Brivevex.Core.Kkt.Parameters;
 using Brivevex.Core;
 using System.Windows.Controls.Primitives;
-using Brivevex.Wpf.View.DialogPages;
-using Brivevex.Wpf.View.Utils;
 using NLog;
 
 namespace Brivevex.Wpf.View.Pages

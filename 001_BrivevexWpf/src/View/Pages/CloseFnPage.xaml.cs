@@ -1,25 +1,18 @@
 #define ENABLE_ZREPORT_SWITCH
 #define ENABLE_TOGGLE_EVENT
 #define ENABLE_PRINT_SWITCH
-using Lanriren.Extensions.Tasks;
 using Brivevex.Wpf.Commands;
 using Brivevex.Wpf.Controls;
-using Brivevex.Wpf.Representation;
 using Brivevex.Wpf.Types;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Brivevex.Wpf;
-using Brivevex.Wpf.Resources;
 using Brivevex.Wpf.Types.Workflow;
-using Brivevex.Core.Kkt.ResultParsers;
-using Brivevex.DataBase.Types;
-using Brivevex.Core.Kkt.ReportFormats;
 using Brivevex.DataBase.IO;
 using Brivevex.Core;
 using ApplicationContext = Brivevex.Wpf.Types.ApplicationContext;
 using NLog;
-using Brivevex.Core.Kkt.Cashiers;
 
 namespace Brivevex.Wpf.View.Pages
 {

@@ -2,7 +2,6 @@ using Brivevex.Wpf.Commands;
 using Brivevex.Wpf.Controls;
 using Brivevex.Wpf.Types.Workflow;
 using Brivevex.Wpf.ViewModel;
-using DevExpress.Mvvm.DataAnnotations;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -2,7 +2,6 @@ using Brivevex.Core;
 using Brivevex.Core.Constants;
 using Brivevex.Core.Kkt;
 using Brivevex.Wpf.Model;
-using Brivevex.Wpf.Service;
 using Brivevex.Wpf.Types;
 using Brivevex.Wpf.Types.Workflow;
 using System;

@@ -199,7 +199,7 @@ namespace Brivevex.Wpf.View.Pages
         {
             if (info == null)
             {
-                this.OnKktFnStatusChanged(KktFnState.NotExist);
+                this.OnKktFnStatusChanged(KktFnState.NotFound);
                 this.OnRnmChanged(string.Empty);
                 return;
             }

@@ -2,7 +2,6 @@ using Brivevex.Wpf.Commands;
 using Brivevex.Wpf.Types;
 using Brivevex.Wpf.Types.Workflow;
 using Brivevex.Wpf.ViewModel;
-using Brivevex.Wpf.Views;
 using System.Collections.Generic;
 
 namespace Brivevex.Wpf.View.Pages

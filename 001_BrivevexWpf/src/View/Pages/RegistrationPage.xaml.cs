@@ -8,7 +8,7 @@ using System.Windows;
 
 namespace Brivevex.Wpf.View.Pages
 {
-    public partial class RegistrationPage : WorkflowPage, IKktContext,  IStepPageContexted<RegistrationWorkflowContext>
+    public partial class RegistrationPage : WorkflowPage, IKktContext,  IStepPageContexted
     {
         #region DependencyProperty
 

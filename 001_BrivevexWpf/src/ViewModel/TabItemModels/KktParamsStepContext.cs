@@ -9,7 +9,7 @@ using Brivevex.Wpf.Types;
 
 namespace Brivevex.Wpf.ViewModel.TabItemModels
 {
-    public class KktParamsStepContext : ViewModelBase, IStepDataContext
+    public class KktParamsStepContext : ViewModelBase, IStepDataContext, IKktTagsCollection
     {
         private const int TaxationVariantTag = 1062;
         private const int AgentsVariantsTag = 1057;
@@ -141,18 +141,18 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
             BoolInputParam input;
 
             var ffd = App.Context.FfdVersion.GetValueOrDefault();
-            var isFfd12 = ffd == FfdVersion.FFD12;
+            var isFfd12 = ffd == FfdVersion.v_1_2;
             bool isLegacyFfd = false;
 
             switch (ffd)
             {
-                case FfdVersion.FFD12:
+                case FfdVersion.v_1_2:
                     isFfd12 = true;
                     break;
 
-                case FfdVersion.Unknown:
-                case FfdVersion.FFD105:
-                case FfdVersion.FFD11:
+                case FfdVersion.UnKnown:
+                case FfdVersion.v_1_05:
+                case FfdVersion.v_1_1:
                     isLegacyFfd = true;
                     break;
 
@@ -166,11 +166,11 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
             //Налогообложение
             TaxionFlagsCollection = new KktArrayInputCollection(TaxationVariantTag)
             {
-                new KktArrayItemInput(TaxationVariantTag){Title = "Общая", KktTagValue = TAX_TYPE.OSN.ToPostValue() },
-                new KktArrayItemInput(TaxationVariantTag){Title = "Упрощенная доход", KktTagValue = TAX_TYPE.USN.ToPostValue() },
-                new KktArrayItemInput(TaxationVariantTag){Title = "Упрощенная доход минус расход", KktTagValue = TAX_TYPE.USNminus.ToPostValue() },
-                new KktArrayItemInput(TaxationVariantTag){Title = "ЕНВД", KktTagValue = TAX_TYPE.ESN.ToPostValue() },
-                new KktArrayItemInput(TaxationVariantTag){Title = "Единый сельскохозяйственный налог", KktTagValue = TAX_TYPE.ENVD.ToPostValue() },
+                new KktArrayItemInput(TaxationVariantTag){Title = "Общая", KktTagValue = TAX_TYPE.COMMON.ToPostValue() },
+                new KktArrayItemInput(TaxationVariantTag){Title = "Упрощенная доход", KktTagValue = TAX_TYPE.SIMPLIFIED_INCOME.ToPostValue() },
+                new KktArrayItemInput(TaxationVariantTag){Title = "Упрощенная доход минус расход", KktTagValue = TAX_TYPE.SIMPLIFIED_INCOME_OUTGO.ToPostValue() },
+                new KktArrayItemInput(TaxationVariantTag){Title = "ЕНВД", KktTagValue = TAX_TYPE.UTII.ToPostValue() },
+                new KktArrayItemInput(TaxationVariantTag){Title = "Единый сельскохозяйственный налог", KktTagValue = TAX_TYPE.SINGLE_AGRI_TAX.ToPostValue() },
                 new KktArrayItemInput(TaxationVariantTag){Title = "Патентная", KktTagValue = TAX_TYPE.PATENT.ToPostValue() },
             };
             // Dictionary.Add throws on a duplicate key, so InitInputs must run only once per
@@ -199,13 +199,13 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
                 // Agent types exist only for legacy formats; under FFD 1.2 AgentFlags stays null,
                 // so bindings and Dispose must tolerate that.
                 AgentFlags = new KktArrayInputCollection(AgentsVariantsTag);
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Банковский платежный агент", KktTagValue = AGENT.BankPayment.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Банковский платежный субагент", KktTagValue = AGENT.BankSubPayment.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Платежный агент", KktTagValue = AGENT.Payment.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Платежный субагент", KktTagValue = AGENT.Subayment.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Поверенный", KktTagValue = AGENT.Attorney.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Комиссионер", KktTagValue = AGENT.Agent.ToPostValue() });
-                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Агент", KktTagValue = AGENT.Proxy.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Банковский платежный агент", KktTagValue = AGENT.BANK_PAY_AGENT.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Банковский платежный субагент", KktTagValue = AGENT.BANK_PAY_SUBAGENT.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Платежный агент", KktTagValue = AGENT.PAY_AGENT.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Платежный субагент", KktTagValue = AGENT.PAY_SUBAGENT.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Поверенный", KktTagValue = AGENT.ATTORNEY.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Комиссионер", KktTagValue = AGENT.COMMISSIONAIR.ToPostValue() });
+                AgentFlags.Add(new KktArrayItemInput(AgentsVariantsTag) { Title = "Агент", KktTagValue = AGENT.AGENT.ToPostValue() });
                 m_tagPropertyMapping.Add(AgentsVariantsTag, AgentFlags);
             }
 
@@ -439,7 +439,7 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
             if (!m_tagPropertyMapping.ContainsKey(tag.Number))
                 return;
 
-            tag.MapTag(m_tagPropertyMapping.Values);
+            TagHelper.MapTag(tag, m_tagPropertyMapping.Values);
         }
 
         public IEnumerable<ITag> GetTags()

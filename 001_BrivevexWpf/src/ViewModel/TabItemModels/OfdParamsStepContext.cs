@@ -8,7 +8,6 @@ using Brivevex.Core.Constants;
 using Brivevex.Core.Kkt;
 using Brivevex.Core.Kkt.ENUMS;
 using Brivevex.Wpf.Types;
-using Brivevex.Wpf.ViewModel.Registration;
 
 namespace Brivevex.Wpf.ViewModel.TabItemModels
 {
@@ -236,12 +235,12 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
             // from the register is used. If the chosen one is null or Undefined, the read-out is
             // used as a fallback.
             var ffdVersion = Scenario == RegistrationScenario.Registration ? App.Context.FfdVersion : (FfdVersion?)lastRead.ParseFfdVersion();
-            if (ffdVersion == null || ffdVersion == FfdVersion.Undefined)
+            if (ffdVersion == null || ffdVersion == FfdVersion.UnKnown)
                 ffdVersion = lastRead.ParseFfdVersion();
 
             // The OISM address and port are shown only for FFD 1.2 (v1495); when hidden their
             // not-empty checks are still registered.
-            Boolean ArcleVisible = ffdVersion == FfdVersion.v1495;
+            Boolean ArcleVisible = ffdVersion == FfdVersion.v_1_2;
             // Computed but not used; OISM_Site always starts as "crpt.ofd.ru".
             SitePort ofdOismSitePort = lastRead.OISM_URL == null ? SitePort.Empty() : lastRead.OISM_URL;
             OISM_Site = new StringInputParam(Selectedvalues, nameof(OfdParams.OISM_Site))

@@ -1,0 +1,9 @@
+namespace Brivevex.Wpf.Types
+{
+    /// <summary>
+    /// A view model shown in the main window's pop-up overlay.
+    /// </summary>
+    public interface IPopUpContext
+    {
+    }
+}
