@@ -92,11 +92,9 @@ namespace Brivevex.Wpf.Types
                     break;
                 case ActionType.Close:
                     var closeShiftData = new Core.Kkt.Commands.CloseShiftRequestData();
-                    // This timestamp is set on closeShiftData, but Execute below receives a new,
-                    // empty CloseShiftRequestData, so it is not what gets sent.
                     closeShiftData._1012 = Core.Global.ToUnixTime(DateTime.Now);
                     var closeShiftResponse = new Core.Kkt.Commands.CloseShiftCommand(App.Context.SelectedKkt.KktHost)
-                        .Execute(new Core.Kkt.Commands.CloseShiftRequestData());
+                        .Execute(closeShiftData);
                     if (closeShiftResponse.IsOK)
                     {
                         App.Context.SelectedKkt.ShiftStatus = ShiftStatus.Closed;

@@ -279,13 +279,6 @@ namespace Brivevex.Wpf.ViewModel
 
 				SetSumm(receiptRequestData);
 
-				switch (receiptType)
-				{
-					case ReceiptType.Product: commandResponse = MakeProductReceipt(receiptRequestData); break;
-					case ReceiptType.Correction: commandResponse = MakeCorrectionReceipt(receiptRequestData as CorrectionRequestData); break;
-					default: throw new NotImplementedException($"Receipt type '{receiptType}' has not implemented");
-				}
-
 				receiptRequestData._1012 = Core.Global.ToUnixTime(DateTime.Now);
 
 				//Если кассира не выбрали
@@ -293,8 +286,15 @@ namespace Brivevex.Wpf.ViewModel
 				if (Types.Global.IsNullOrEmpty(cashierInfo))
 				{
 					cashierInfo = App.Context?.CurrentCashier;
-					if (!Types.Global.IsNullOrEmpty(cashierInfo))
-						TagHelper.MapTags(cashierInfo, receiptRequestData);
+				}
+				if (!Types.Global.IsNullOrEmpty(cashierInfo))
+					TagHelper.MapTags(cashierInfo, receiptRequestData);
+
+				switch (receiptType)
+				{
+					case ReceiptType.Product: commandResponse = MakeProductReceipt(receiptRequestData); break;
+					case ReceiptType.Correction: commandResponse = MakeCorrectionReceipt(receiptRequestData as CorrectionRequestData); break;
+					default: throw new NotImplementedException($"Receipt type '{receiptType}' has not implemented");
 				}
 
 				App.ShowPopUp(new MakeReceiptResult(commandResponse.IsOK, commandResponse.IsOK ? null : commandResponse.ErrorDescription), nameof(SendReceipt));
