@@ -33,6 +33,7 @@ namespace Brivevex.Wpf.Types
             if (incomeData is string @string && !string.IsNullOrEmpty(@string))
             {
                 var stringWithCorrectDelimiters = @string.Replace(',', '.');
+                incomeData = stringWithCorrectDelimiters;
 
                 // A doubled dot at the end is collapsed, so "10.0.." becomes "10.0.".
                 if (stringWithCorrectDelimiters.EndsWith(".."))

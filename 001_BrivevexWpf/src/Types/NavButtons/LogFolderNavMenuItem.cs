@@ -14,6 +14,6 @@ namespace Brivevex.Wpf.Types.NavButtons
 
         public override string ButtonText => "Открыть папку Logs";
 
-        public override ActionCommand ClickAction { get; }
+        public override ActionCommand ClickAction => new ActionCommand(() => Static.OpenFolder(App.LogFolder));
     }
 }
