@@ -112,6 +112,9 @@ namespace KktDevice
 
         private bool Registered => m_State == "KktRegistred";
 
+        /// <summary>Why the FN takes no fiscal document now: closed, or never registered.</summary>
+        private string FiscalModeError => m_State == "CanReadFn" ? "FN_CLOSED" : Registered ? null : "KKT_NOT_REGISTERED";
+
         private JObject Execute(string command, JObject data)
         {
             switch (command)
@@ -126,8 +129,8 @@ namespace KktDevice
                     return Ok(command, new JObject { ["OFD_URL"] = m_OfdUrl });
                 case "REGISTRATION":
                 case "REGISTRATION_105":
-                    if (Registered)
-                        return Fail(command, "KKT_REGISTERED");
+                    if (Registered || m_State == "CanReadFn")
+                        return Fail(command, Registered ? "KKT_REGISTERED" : "FN_CLOSED");
                     if (string.IsNullOrEmpty((string)data["1037"]) || string.IsNullOrEmpty((string)data["1018"]))
                         return Fail(command, "WRONG_DATA");
                     m_RegTags = (JObject)data.DeepClone();
@@ -135,22 +138,22 @@ namespace KktDevice
                     return Document(command, "REGISTRATION", data);
                 case "RE-REGISTRATION":
                 case "RE-REGISTRATION_105":
-                    if (!Registered)
-                        return Fail(command, "KKT_NOT_REGISTERED");
+                    if (FiscalModeError != null)
+                        return Fail(command, FiscalModeError);
                     if (m_ShiftOpened)
                         return Fail(command, "SHIFT_OPENED");
                     m_RegTags.Merge(data, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                     return Document(command, "RE_REGISTRATION", data);
                 case "CLOSE_FN":
-                    if (!Registered)
-                        return Fail(command, "KKT_NOT_REGISTERED");
+                    if (FiscalModeError != null)
+                        return Fail(command, FiscalModeError);
                     if (m_ShiftOpened)
                         return Fail(command, "SHIFT_OPENED");
                     m_State = "CanReadFn";
                     return Document(command, "CLOSE_FN", data);
                 case "OPEN_SHIFT":
-                    if (!Registered)
-                        return Fail(command, "KKT_NOT_REGISTERED");
+                    if (FiscalModeError != null)
+                        return Fail(command, FiscalModeError);
                     if (m_ShiftOpened)
                         return Fail(command, "SHIFT_OPENED");
                     m_ShiftOpened = true;

@@ -193,6 +193,7 @@ namespace Brivevex.Tests
 
             Assert.True(response.IsOK);
             Assert.Equal(KktFnState.CanReadFn, new ReadKktCommand(m_Host).Execute().DATA.KKT_STATE);
+            Assert.Equal("Фискальный режим ФН закрыт", new OpenShiftCommand(m_Host).Execute(new OpenShiftRequestData()).ErrorDescription);
         }
 
         [Fact]
