@@ -115,6 +115,9 @@ namespace KktDevice
         /// <summary>Why the FN takes no fiscal document now: closed, or never registered.</summary>
         private string FiscalModeError => m_State == "CanReadFn" ? "FN_CLOSED" : Registered ? null : "KKT_NOT_REGISTERED";
 
+        /// <summary>Why a command that needs the fiscal mode and a closed shift is refused now.</summary>
+        private string ClosedShiftError => FiscalModeError ?? (m_ShiftOpened ? "SHIFT_OPENED" : null);
+
         private JObject Execute(string command, JObject data)
         {
             switch (command)
@@ -138,24 +141,18 @@ namespace KktDevice
                     return Document(command, "REGISTRATION", data);
                 case "RE-REGISTRATION":
                 case "RE-REGISTRATION_105":
-                    if (FiscalModeError != null)
-                        return Fail(command, FiscalModeError);
-                    if (m_ShiftOpened)
-                        return Fail(command, "SHIFT_OPENED");
+                    if (ClosedShiftError != null)
+                        return Fail(command, ClosedShiftError);
                     m_RegTags.Merge(data, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                     return Document(command, "RE_REGISTRATION", data);
                 case "CLOSE_FN":
-                    if (FiscalModeError != null)
-                        return Fail(command, FiscalModeError);
-                    if (m_ShiftOpened)
-                        return Fail(command, "SHIFT_OPENED");
+                    if (ClosedShiftError != null)
+                        return Fail(command, ClosedShiftError);
                     m_State = "CanReadFn";
                     return Document(command, "CLOSE_FN", data);
                 case "OPEN_SHIFT":
-                    if (FiscalModeError != null)
-                        return Fail(command, FiscalModeError);
-                    if (m_ShiftOpened)
-                        return Fail(command, "SHIFT_OPENED");
+                    if (ClosedShiftError != null)
+                        return Fail(command, ClosedShiftError);
                     m_ShiftOpened = true;
                     return Document(command, "OPEN_SHIFT", data);
                 case "CLOSE_SHIFT":

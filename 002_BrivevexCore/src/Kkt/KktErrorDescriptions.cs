@@ -30,12 +30,13 @@ namespace Brivevex.Core.Kkt
         /// </summary>
         public static string TryGetKktErrorDescription(object reply)
         {
-            string result = (reply as JObject)?["RESULT"]?.ToString();
+            var json = reply as JObject;
+            string result = json?["RESULT"]?.ToString();
             if (string.IsNullOrEmpty(result) || result == KktConstants.SuccessfullResult)
                 return null;
 
             string description = m_Descriptions.TryGetValue(result, out var known) ? known : result;
-            string fnError = ((reply as JObject)["DATA"] as JObject)?["FN_COMMAND_ERROR"]?.ToString();
+            string fnError = (json["DATA"] as JObject)?["FN_COMMAND_ERROR"]?.ToString();
             return string.IsNullOrEmpty(fnError) ? description : description + " (код ошибки ФН: " + fnError + ")";
         }
     }
