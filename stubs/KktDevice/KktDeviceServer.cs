@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -96,6 +98,12 @@ namespace KktDevice
                 reply = Reply(null, "WRONG_DATA", new JObject());
             }
 
+            if (reply == null)
+            {
+                DropConnection(context);
+                return;
+            }
+
             byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
             try
             {
@@ -179,8 +187,9 @@ namespace KktDevice
                 case "CHECK_MC":
                     return CheckMarkingCode(command, data);
                 case "RESTART":
+                    // The device restarts: it drops the connection without an answer.
                     Blinking = false;
-                    return Ok(command, new JObject());
+                    return null;
                 case "START_BLINK":
                 case "STOP_BLINK":
                     Blinking = command == "START_BLINK";
@@ -212,7 +221,7 @@ namespace KktDevice
                 ["SHIFT_STATE"] = m_ShiftOpened ? "OPENED" : "CLOSED",
                 ["KKT_MAC"] = "02:00:00:00:00:01",
                 ["KKT_TIME"] = Now.ToUnixTimeSeconds().ToString(),
-                ["OFD_NAME"] = "OFD",
+                ["OFD_NAME"] = (string)m_RegTags["1046"],
                 ["OFD_URL"] = m_OfdUrl,
                 ["OISM_URL"] = m_OismUrl,
             };
@@ -282,6 +291,12 @@ namespace KktDevice
             document["1012"] = Now.ToUnixTimeSeconds().ToString();
             document["1037"] = (string)m_RegTags["1037"] ?? "0";
             document["1041"] = m_FnSerial;
+            // DOC_DATA gives the taxation systems and the items as arrays, whatever form the command sent.
+            foreach (string tag in new[] { "1055", "1059" })
+            {
+                if (document[tag] is JObject || document[tag]?.Type == JTokenType.String)
+                    document[tag] = new JArray(document[tag]);
+            }
             using (var md5 = MD5.Create())
             {
                 byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(document.ToString(Formatting.None)));
@@ -289,6 +304,18 @@ namespace KktDevice
             }
             m_Documents[fdId] = WithoutEmptyValues(document);
             return Ok(command, new JObject { ["FD_ID"] = document["FD_ID"], ["FPD"] = document["FPD"] });
+        }
+
+        /// <summary>
+        /// Resets the connection, as a restarting device does. HttpListener has no public way to
+        /// reset a connection, so its socket is reached through the listener's own members.
+        /// </summary>
+        private static void DropConnection(HttpListenerContext context)
+        {
+            object connection = typeof(HttpListenerContext).GetProperty("Connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
+            var socket = (Socket)connection.GetType().GetField("_socket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connection);
+            socket.LingerState = new LingerOption(true, 0);
+            socket.Close();
         }
 
         private static JObject WithoutEmptyValues(JObject data)

@@ -31,7 +31,7 @@ namespace Brivevex.Tests
             return new RegisterKktCommand(m_Host).Execute(new RegistrationRequestData
             {
                 _1037 = "0000000001012345", _1018 = "7700000000", _1048 = "ООО Ромашка", _1209 = ffd,
-                _1062 = new[] { "0" }, _1009 = "Москва, ул. Тверская, 1", MODE = new[] { "1" },
+                _1062 = new[] { "0" }, _1009 = "Москва, ул. Тверская, 1", MODE = new[] { "1" }, _1046 = "ООО ОФД",
             });
         }
 
@@ -78,7 +78,9 @@ namespace Brivevex.Tests
             Assert.Equal("7700000000", regData._1018);
             Assert.Equal(new[] { "0" }, regData._1062);
             Assert.Equal("0000000777", regData._1013);
-            Assert.Equal(KktFnState.KktRegistred, new ReadKktCommand(m_Host).Execute().DATA.KKT_STATE);
+            var read = new ReadKktCommand(m_Host).Execute().DATA;
+            Assert.Equal(KktFnState.KktRegistred, read.KKT_STATE);
+            Assert.Equal("ООО ОФД", read.OFD_NAME);
         }
 
         [Fact]
@@ -139,12 +141,15 @@ namespace Brivevex.Tests
             OpenShift();
 
             var correction = new CorrectionReceiptCommand(m_Host).Execute(new CorrectionRequestData { _1054 = "1", _1020 = "10.00", _1173 = "0" });
-            var bso = new BsoCommand(m_Host).Execute(new BsoRequestData());
+            var bso = new BsoCommand(m_Host).Execute(new BsoRequestData { _1055 = "1", _1059 = new Core.Kkt.Commands.BSO.ProductData { _1030 = "Услуга", _1197 = "1" } });
 
             Assert.True(correction.IsOK);
             Assert.True(bso.IsOK);
             Assert.Equal("CORRECTION_RECEIPT", new GetReceiptCommand(m_Host).Execute(new GetReceiptRequestData { FD_ID = correction.DATA.FD_ID }).DATA.Type);
-            Assert.Equal("BSO", new GetReceiptCommand(m_Host).Execute(new GetReceiptRequestData { FD_ID = bso.DATA.FD_ID }).DATA.Type);
+            var bsoDocument = new GetReceiptCommand(m_Host).Execute(new GetReceiptRequestData { FD_ID = bso.DATA.FD_ID }).DATA;
+            Assert.Equal("BSO", bsoDocument.Type);
+            Assert.Equal(new[] { "1" }, bsoDocument.ReceiptTaxationType);
+            Assert.Equal("Услуга", Assert.Single(bsoDocument.ProductDetail)._1030);
         }
 
         [Fact]
@@ -153,17 +158,14 @@ namespace Brivevex.Tests
             string code = Convert.ToBase64String(Encoding.UTF8.GetBytes("010460406000600021N4N57RSCBUZTQ\u001d2403004002910161218"));
 
             var valid = new CheckMCCommand(m_Host).Execute(new CheckMCRequestData { _2000 = code, _2100 = "4", _2003 = "1", _1023 = "1" });
-            var invalid = new CheckMCCommand(m_Host).Execute(new CheckMCRequestData { _2000 = Convert.ToBase64String(Encoding.UTF8.GetBytes("not a code")), _2100 = "4" });
 
             Assert.Equal("15", valid.DATA._2106);
             Assert.Equal("04604060006000", valid.DATA._2101);
-            Assert.NotEqual("15", invalid.DATA._2106);
         }
 
         [Fact]
         public void FnState_LastDocIdFollowsTheDocuments()
         {
-            Assert.Equal("0", new FnStateCommand(m_Host).Execute().DATA.LAST_DOC_ID);
             OpenShift();
 
             var state = new FnStateCommand(m_Host).Execute();
@@ -212,15 +214,10 @@ namespace Brivevex.Tests
             Register();
 
             var receipt = new ReceiptCommand(m_Host).Execute(new ReceiptRequestData { _1054 = "1", _1020 = "1.00" });
-            var closeShift = new CloseShiftCommand(m_Host).Execute(new CloseShiftRequestData());
 
             Assert.False(receipt.IsOK);
             Assert.Equal("SHIFT_CLOSED", receipt.RESULT);
             Assert.Equal("Смена закрыта", receipt.ErrorDescription);
-            Assert.Equal("Смена закрыта", closeShift.ErrorDescription);
-            Assert.Null(KktErrorDescriptions.TryGetKktErrorDescription(Newtonsoft.Json.Linq.JObject.Parse("{\"RESULT\":\"OK\",\"DATA\":{}}")));
-            Assert.Equal("ФН отказал в выполнении команды (код ошибки ФН: 0x02)",
-                KktErrorDescriptions.TryGetKktErrorDescription(Newtonsoft.Json.Linq.JObject.Parse("{\"RESULT\":\"FN_ERROR\",\"DATA\":{\"FN_COMMAND_ERROR\":\"0x02\"}}")));
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using Brivevex.Core.Kkt.Commands;
 using Newtonsoft.Json;
 using System;
 using System.Net;
+using System.Net.Sockets;
 
 namespace Brivevex.Core.Kkt.Commands
 {
@@ -106,7 +107,7 @@ namespace Brivevex.Core.Kkt.Commands
                 };
             }
              //Обработка таймаута
-            catch (WebException ex) when ("An existing connection was forcibly closed by the remote host".Equals(ex.InnerException?.InnerException?.Message))
+            catch (WebException ex) when (ex.GetBaseException() is SocketException socketException && socketException.SocketErrorCode == SocketError.ConnectionReset)
             {
                 return null;
             }
