@@ -12,7 +12,7 @@ namespace Brivevex.Wpf.Types
 
 
 		/// <summary>
-		/// A failure is always reported as UnknownError, and DownloadedPathName stays null.
+		/// A failure is always reported as UnKnown, and DownloadedPathName stays null.
 		/// </summary>
 		public DownloadNewVersionResult(Exception exception) : base(exception, OperationResultState.UnKnown)
 		{

@@ -81,6 +81,7 @@ namespace Brivevex.Wpf.Types
             using (Process p = new Process())
             {
                 p.StartInfo.FileName = dir.FullName;
+                p.StartInfo.UseShellExecute = true;
                 p.Start();
             }
         }
@@ -99,6 +100,7 @@ namespace Brivevex.Wpf.Types
             using (Process p = new Process())
             {
                 p.StartInfo.FileName = fInfo.FullName;
+                p.StartInfo.UseShellExecute = true;
                 p.Start();
             }
         }

@@ -8,7 +8,7 @@ namespace Brivevex.Wpf.Types
     public static class Helpers
     {
         /// <summary>
-        /// Computed once. None is excluded so lists only show actual payment types.
+        /// Computed once. UnKnown is excluded so lists only show actual payment types.
         /// </summary>
         private readonly static PaymentType[] m_AllPaymentTypes = Enum.GetValues(typeof(PaymentType)).Cast<PaymentType>().Where(t => t != PaymentType.UnKnown).ToArray();
         public static PaymentType[] AllPaymentTypes => m_AllPaymentTypes;

@@ -150,7 +150,7 @@ namespace Brivevex.Wpf.ViewModel
 			if (navContext == null)
 				return;
 			navContext.PreviosAction = pg.PreviosPageCommand;
-			navContext.NavButtons = pg.NavigationButtons;
+			navContext.NavButtons = pg.GetNavigationButtons();
 		}
 
 
