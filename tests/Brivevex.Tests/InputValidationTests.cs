@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Brivevex.Tests
 {
-    /// <summary>The inputs of the add-register page (IP and port) and the validation they rest on.</summary>
+    /// <summary>The inputs of the add-register page (IP and port), the combo boxes, and the validation they rest on.</summary>
     public class InputValidationTests
     {
         [Fact]
@@ -59,6 +59,28 @@ namespace Brivevex.Tests
             ip.Data = "192.168.0.10";
 
             Assert.True(validator.IsValid);
+        }
+
+        private class ComboTarget
+        {
+            public System.Collections.Generic.List<object> Written { get; } = new System.Collections.Generic.List<object>();
+            public object Selected { get => Written[Written.Count - 1]; set => Written.Add(value); }
+        }
+
+        [Fact]
+        public void ComboBox_PickingAnEarlierEntryWritesOnlyThatEntrysValue()
+        {
+            var target = new ComboTarget();
+            var combo = new ComboBoxBoolParamsCollection();
+            foreach (string value in new[] { "first", "second", "third" })
+                combo.Add(new ComboBoxBoolValueParam(target, nameof(ComboTarget.Selected)) { Value = value });
+
+            combo.SelectedIndex = 2;
+            Assert.Equal("third", target.Selected);
+            combo.SelectedIndex = 1;
+
+            Assert.Equal("second", target.Selected);
+            Assert.Equal(new object[] { "third", "second" }, target.Written);
         }
     }
 }

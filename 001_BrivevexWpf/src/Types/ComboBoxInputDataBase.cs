@@ -25,12 +25,14 @@ namespace Brivevex.Wpf.Types
         }
 
         /// <summary>
-        /// Writes Value to the bound property instead of the bool flag. For example, checking a
-        /// cashier entry sets the context's SelectedCashier to that cashier.
+        /// Writes Value to the bound property instead of the bool flag, and only when the entry is
+        /// ticked. For example, checking a cashier entry sets the context's SelectedCashier to that
+        /// cashier; unticking it leaves the property to the entry ticked instead.
         /// </summary>
         protected override void SetContextProperty(object newData)
         {
-            base.SetContextProperty(Value);
+            if (IsChecked)
+                base.SetContextProperty(Value);
         }
         /// <summary>
         /// Disposes Value only when it reports itself disposable, then clears it. All exceptions

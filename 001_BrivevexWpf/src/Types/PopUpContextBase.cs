@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Brivevex.Wpf.Controls;
@@ -8,7 +9,7 @@ namespace Brivevex.Wpf.Types
     /// <summary>
     /// База для контекста всплывающего окна, управляющего UI
     /// </summary>
-    public abstract class PopUpContextBase : ViewModel.ViewModelBase, IPopUpContext
+    public abstract class PopUpContextBase : ViewModel.ViewModelBase, IPopUpContext, IDisposable
     {
         private object _closeWindowLocker = new object();
         private bool _closed;

@@ -280,6 +280,7 @@ namespace Brivevex.Wpf.Types
       this.m_KeyValuePairs.Add(1030, Global.AsStringTagContainer(this.m_Name, 1030));
       m_Name.AllowEmptyInput = false;
       m_Validator.AddNotEmptyInputCheck(m_Name);
+      SubscribeDataChanged(m_Name, true);
 
       IsFfd12 = App.Context.SelectedKkt.LastResponse.ParseFfdVersion() == Brivevex.Core.Kkt.ENUMS.FfdVersion.v_1_2;
       // Ставка НДС
@@ -361,7 +362,7 @@ namespace Brivevex.Wpf.Types
         new InputParams.TagValueStringInputComboboxItem(1214)
         {
           Title = "Оплата в кредит",
-          Value = Brivevex.Core.Kkt.PAYMENT.CREDIT.ToPostValue(),
+          Value = Brivevex.Core.Kkt.PAYMENT.CREDIT_PAYMENT.ToPostValue(),
         }
       };
       this.m_KeyValuePairs.Add(1214, PayMethod);      
@@ -677,6 +678,8 @@ namespace Brivevex.Wpf.Types
         SubscribeDataChanged(m_Price, false);
 
         SubscribeDataChanged(m_Count, false);
+
+        SubscribeDataChanged(m_Name, false);
 
         m_Validator.Dispose();
         SubscribeValidator(m_Validator, false);
