@@ -1,11 +1,12 @@
 using System.Linq;
 using Brivevex.Wpf.Types;
+using Brivevex.Wpf.ViewModel;
 using Brivevex.Wpf.ViewModel.TabItemModels;
 using Xunit;
 
 namespace Brivevex.Tests
 {
-    /// <summary>The steps of the re-registration wizard, as its reasons show and hide them.</summary>
+    /// <summary>The steps of the wizards: the re-registration steps, as its reasons show and hide them, and the KKT parameters step's inputs.</summary>
     public class WizardStepsTests
     {
         [Fact]
@@ -25,6 +26,24 @@ namespace Brivevex.Tests
 
             steps[2].IsSelected = true;
             Assert.Equal(new[] { ReRegistrationStep.FnInfo }, steps.Where(s => s.IsSelected).Select(s => s.Step));
+        }
+
+        [Fact]
+        public void AutomaticMode_IsFilledOnceItsNumberAndAddressAre()
+        {
+            var values = new KktParamsViewModel();
+            var automatic = new AutomaticInfoInput(values, nameof(values.AutomaticMode));
+
+            automatic.IsChecked = true;
+            Assert.True(automatic.IsEmpty);
+            automatic.AutomaticData.AutomaticNumber.Data = "7";
+            Assert.True(automatic.IsEmpty);
+            automatic.AutomaticData.AutomaticAddress.Data = "Москва, ул. Тверская, 1";
+
+            Assert.False(automatic.IsEmpty);
+            Assert.True(values.AutomaticMode);
+            Assert.Equal("7", values.AutomaticDeviceNumber);
+            Assert.Equal("Москва, ул. Тверская, 1", values.AutomaticAddress);
         }
     }
 }

@@ -161,7 +161,7 @@ namespace Brivevex.Wpf.ViewModel
 				var responseCommand = new RegisterKktCommand( KktHost );
 				var requestCommand = new RegistrationRequestData();
 
-				if (ffdVer == FfdVersion.v_2_0 || ffdVer == FfdVersion.v_3_0)
+				if (ffdVer == FfdVersion.v_1_05 || ffdVer == FfdVersion.v_1_1)
 				{
 					requestCommand.SetTag( KktParamsContext.AgentFlags );
 				}
