@@ -30,7 +30,9 @@ namespace Brivevex.Tests
             for (int i = 0; i < 100 && saved?.Name != "Касса у окна"; i++)
             {
                 Thread.Sleep(50);
-                saved = KktCollectionFile.Load().Find("0000000042001234");
+                // The program saves the name on a pool thread; a read while it writes is refused.
+                try { saved = KktCollectionFile.Load().Find("0000000042001234"); }
+                catch (IOException) { }
             }
             Assert.Equal("Касса у окна", saved?.Name);
             Assert.Null(KktCollectionFile.Load().Find("0000000042009999"));
