@@ -307,12 +307,18 @@ namespace KktDevice
         }
 
         /// <summary>
-        /// Resets the connection, as a restarting device does. HttpListener has no public way to
-        /// reset a connection, so its socket is reached through the listener's own members.
+        /// Resets the connection, as a restarting device does. Windows' HttpListener does that on
+        /// Abort; the managed one of other systems answers even then, so there its socket is reached
+        /// through the listener's own members.
         /// </summary>
         private static void DropConnection(HttpListenerContext context)
         {
-            object connection = typeof(HttpListenerContext).GetProperty("Connection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
+            object connection = typeof(HttpListenerContext).GetProperty("Connection", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(context);
+            if (connection == null)
+            {
+                context.Response.Abort();
+                return;
+            }
             var socket = (Socket)connection.GetType().GetField("_socket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connection);
             socket.LingerState = new LingerOption(true, 0);
             socket.Close();
