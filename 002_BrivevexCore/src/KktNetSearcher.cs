@@ -18,7 +18,7 @@ namespace Brivevex.Core
 {
     /// <summary>
     /// Finds registers by pinging every host in each local /24 and then POSTing a READ command to
-    /// port 80 of hosts that answered. One instance holds state for one scan.
+    /// the register port (KktPort) of hosts that answered. One instance holds state for one scan.
     /// </summary>
     public class KktNetSearcher
     {
@@ -105,7 +105,7 @@ namespace Brivevex.Core
             {
                 try
                 {
-                    var ping = new Ping();
+                    using var ping = new Ping();
                     var status = ping.Send(host, timeout);
                     if (status.Status == IPStatus.Success)
                     {
@@ -130,8 +130,8 @@ namespace Brivevex.Core
         }
 
         /// <summary>
-        /// Sends a READ command to port 80 and records the host only if the reply contains an OK
-        /// result. Network errors and non-register replies are swallowed.
+        /// Sends a READ command to the register port and records the host only if the reply
+        /// contains an OK result. Network errors and non-register replies are swallowed.
         /// </summary>
         private void PingComplited(string ip)
         {
@@ -144,14 +144,14 @@ namespace Brivevex.Core
                 Task.Delay(1000).Wait();
                 if (m_CancellationToken.IsCancellationRequested)
                     return;
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + ip + ":80");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + ip + ":" + KktPort);
                 request.Method = "POST";
                 request.ContentType = "application/json; charset=utf-8";
                 using (var streamWriter = new StreamWriter(request.GetRequestStream()))
                 {
                     streamWriter.Write("{\"COMMAND\":\"READ\",\"DATA\":{}}");
                 }
-                var response = (HttpWebResponse)request.GetResponse();
+                using var response = (HttpWebResponse)request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
                 var responseString = RequestHelper.ConvertTo_CP866(responseStream);
                 // Plain substring test on the raw text, so the exact spacing "\"RESULT\":\"OK\""
@@ -159,7 +159,7 @@ namespace Brivevex.Core
                 if (responseString.Contains("\"RESULT\":\"OK\""))
                 {
                     DeviceCheckResult checkResult = new DeviceCheckResult();
-                    checkResult.HostInfo = new KktHostInfo(ip, 80);
+                    checkResult.HostInfo = new KktHostInfo(ip, KktPort);
                     var respJson = JsonConvert.DeserializeObject<ResponseJson<ReadResponseData>>(responseString);
                     checkResult.ReadResponse = respJson?.DATA;
                     this.m_hostList.Add(checkResult);
@@ -196,20 +196,20 @@ namespace Brivevex.Core
             try
             {
                 await Task.Delay(1000);
-                HttpWebRequest request2 = (HttpWebRequest)WebRequest.Create("http://" + ip + ":80");
+                HttpWebRequest request2 = (HttpWebRequest)WebRequest.Create("http://" + ip + ":" + KktPort);
                 request2.Method = "POST";
                 request2.ContentType = "application/json; charset=utf-8";
                 using (var streamWriter = new StreamWriter(request2.GetRequestStream()))
                 {
                     streamWriter.Write("{\"COMMAND\":\"READ\",\"DATA\":{}}");
                 }
-                var response = request2.GetResponse();
+                using var response = request2.GetResponse();
                 Stream responseStream = response.GetResponseStream();
                 var responseString = RequestHelper.ConvertTo_CP866(responseStream);
                 if (responseString.Contains("\"RESULT\":\"OK\""))
                 {
                     DeviceCheckResult checkResult = new DeviceCheckResult();
-                    checkResult.HostInfo = new KktHostInfo(ip, 80);
+                    checkResult.HostInfo = new KktHostInfo(ip, KktPort);
                     // Quotes are escaped before parsing here, unlike in PingComplited.
                     var json = RequestHelper.EscapeQuotes(responseString);
                     var respJson = JsonConvert.DeserializeObject<ResponseJson<ReadResponseData>>(json);

@@ -181,18 +181,20 @@ namespace Brivevex.Core.Kkt
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.UseNagleAlgorithm = false;
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             var content = new StringContent(post_json, Encoding.UTF8, "application/json");
             var response = httpClient.PostAsync(con.HttpAddress, content);
             // Blocks on .Result, so calling this from a thread with a synchronization context can
             // deadlock; the async path avoids that.
-            var responseJson = response.Result.Content?.ReadAsStringAsync().Result;
+            using var httpResponse = response.Result;
+            var responseJson = httpResponse.Content?.ReadAsStringAsync().Result;
 
-            // ResponseCode is set to OK without checking the actual HTTP status; a non-JSON error
-            // body makes JObject.Parse throw, which leads into HandleRequestException.
+            // ResponseCode is the actual HTTP status, and an error status sets HasError; a non-JSON
+            // error body makes JObject.Parse throw, which leads into HandleRequestException.
             RequestResponse result = new RequestResponse()
             {
-                ResponseCode = HttpStatusCode.OK,
+                ResponseCode = httpResponse.StatusCode,
+                HasError = !httpResponse.IsSuccessStatusCode,
                 ConvertedResponse = JObject.Parse(responseJson)
             };
 
@@ -204,16 +206,17 @@ namespace Brivevex.Core.Kkt
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.UseNagleAlgorithm = false;
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             var content = new StringContent(post_json, Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync(con.HttpAddress, content);
+            using var response = await httpClient.PostAsync(con.HttpAddress, content);
             // If Content is null, awaiting the null task throws a NullReferenceException, which
             // the caller turns into an error result.
             var responseJson = await response.Content?.ReadAsStringAsync();
 
             RequestResponse result = new RequestResponse()
             {
-                ResponseCode = HttpStatusCode.OK,
+                ResponseCode = response.StatusCode,
+                HasError = !response.IsSuccessStatusCode,
                 ConvertedResponse = JObject.Parse(responseJson)
             };
 
@@ -276,8 +279,11 @@ namespace Brivevex.Core.Kkt
             using (NetworkStream networkStream = client.GetStream())
             {
                 var requestBuilder = new StringBuilder();
-                requestBuilder.AppendLine("POST / HTTP/1.1");
+                requestBuilder.Append("POST ").Append(uri.PathAndQuery).AppendLine(" HTTP/1.1");
                 requestBuilder.Append("Host: ").AppendLine(uri.Host);                
+                // The reply is read to the end of the stream, so the register must close the
+                // connection after it.
+                requestBuilder.AppendLine("Connection: close");
                 requestBuilder.AppendLine("Content-Type: application/json");
                 // Content-Length must count UTF-8 bytes, not characters; for example "й" is one
                 // character but two bytes.
@@ -296,8 +302,7 @@ namespace Brivevex.Core.Kkt
 
                 using (var reader = new StreamReader(networkStream))
                 {
-                    // ReadToEnd returns only after the register closes the connection, so a server
-                    // that keeps the connection alive makes this hang.
+                    // ReadToEnd returns once the register closes the connection, as the request asks.
                     rawResponse = reader.ReadToEnd();
                 }
 
@@ -381,7 +386,8 @@ namespace Brivevex.Core.Kkt
             // start of the value.
             contentEndIndex = rawJson.IndexOf("\",\"", startTagNameIndex) - contentStartIndex;
 
-            while ((contentStartIndex > 0) && (startTagNameIndex < rawJson.Length))
+            // IndexOf gives -1 when no separator is left, which the + 3 turns into 2.
+            while ((contentStartIndex > 2) && (startTagNameIndex < rawJson.Length))
             {
                 if (contentEndIndex < 0)
                 {
@@ -398,9 +404,12 @@ namespace Brivevex.Core.Kkt
                 string content = rawJson.Substring(contentStartIndex, contentEndIndex);
                 // Replace acts on every occurrence of the same text in the whole builder, not only
                 // at this position; a value that appears twice is escaped in both places.
-                json.Replace(content, content.Replace("\"", "\\\""));
-                // The 3 skips the ","-style separator that follows the value.
-                startTagNameIndex = contentStartIndex + contentEndIndex + 3;
+                // An empty value has nothing to escape (and Replace refuses an empty text).
+                if (content.Length > 0)
+                    json.Replace(content, content.Replace("\"", "\\\""));
+                // The 3 skips the ","-style separator that follows the value; after the last value
+                // of the text it stops at the end.
+                startTagNameIndex = Math.Min(contentStartIndex + contentEndIndex + 3, rawJson.Length);
                 contentStartIndex = rawJson.IndexOf("\":\"", startTagNameIndex) + 3;
                 contentEndIndex = rawJson.IndexOf("\",\"", startTagNameIndex) - contentStartIndex;
             }

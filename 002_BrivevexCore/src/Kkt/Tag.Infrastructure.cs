@@ -63,8 +63,8 @@ namespace Brivevex.Core.Kkt
         }
 
         /// <summary>
-        /// Null or empty values are ignored, and duplicates are always skipped even when
-        /// skipIfExist is false, because the flag is never read.
+        /// Null or empty values are ignored; a value already present is skipped unless
+        /// skipIfExist is false.
         /// </summary>
         public void AppendValue(string itemValue, bool skipIfExist = true)
         {
@@ -78,7 +78,7 @@ namespace Brivevex.Core.Kkt
                 myValue = new string[0];
             }
 
-            if (myValue.Any(v => v == itemValue))
+            if (skipIfExist && myValue.Any(v => v == itemValue))
                 return;
 
             int lastElement = myValue.Length;
@@ -212,8 +212,8 @@ namespace Brivevex.Core.Kkt
 	public static class TagHelper
     {
 	    /// <summary>
-	    /// Collects the tags of an object: an object that implements IKktTagsCollection supplies
-	    /// its own tags; otherwise public properties marked with a tag attribute are wrapped.
+	    /// Collects the tags of an object by wrapping its public properties marked with a tag
+	    /// attribute; the IKktTagsCollection implementations build their own GetTags from this.
 	    /// </summary>
 	    public static IEnumerable<ITag> GetTags(Object tagsContainer)
         {
@@ -222,8 +222,8 @@ namespace Brivevex.Core.Kkt
 
             var htc = tagsContainer as IKktTagsCollection;
 
-            // The check against the object itself is always false after the cast, so any
-            // collection returns its own tags and reflection is used only for other objects.
+            // The cast gives the object itself, so this never calls the object's own GetTags, which
+            // would call back here for the collections that build their tags by reflection.
             if (htc != null && htc != tagsContainer) 
                 return htc.GetTags();              			
 	
