@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Brivevex.Tests
 {
-    /// <summary>The inputs of the add-register page (IP and port), the combo boxes, and the validation they rest on.</summary>
+    /// <summary>The inputs of the add-register page (IP and port), the number, INN and combo box inputs, and the validation they rest on.</summary>
     public class InputValidationTests
     {
         [Fact]
@@ -35,12 +35,48 @@ namespace Brivevex.Tests
 
             port.Data = "80a";
             Assert.True(port.HasErrorMessage);
-            port.Data = "70000";
-            Assert.Equal("Максимальное значение: 65536", port["Data"]);
+            port.Data = "65536";
+            Assert.Equal("Максимальное значение: 65535", port["Data"]);
 
             port.Data = "8080";
             Assert.False(port.HasErrorMessage);
             Assert.Equal(8080, port.AsLong());
+        }
+
+        [Fact]
+        public void DigitInputs_ReadEitherSeparatorAndWriteMinorUnitsInFull()
+        {
+            var money = new MoneyInput { Data = "12.50" };
+            var digits = new DigitStringInput { AllowDecimal = true, Data = "2,5" };
+
+            Assert.Equal(1250, money.AsLong());
+            Assert.Equal("2.5", digits.AsTagValue());
+            digits.Data = "12.5";
+            Assert.Equal(125, digits.AsLong());
+            digits.SetLong(5);
+            Assert.Equal("0,05", digits.Data);
+            Assert.Equal(5, digits.AsLong());
+        }
+
+        [Fact]
+        public void NumberInputs_TakeASignWhereAllowedAndCountAnEmptyStorageNumberAsEmpty()
+        {
+            var signed = new DigitStringInput { AllowNegative = true, Data = "-5" };
+            var fn = new FnNumberInput { Data = "12" };
+            var inn = new INN_Input { Data = "12a4567890" };
+
+            Assert.False(signed.HasErrorMessage);
+            Assert.Equal(-5, signed.AsLong());
+            fn.Data = "";
+            Assert.True(fn.IsEmpty);
+            Assert.True(inn.HasErrorMessage);
+            Assert.Null(inn.Data);
+        }
+
+        [Fact]
+        public void ReceiptProductList_IsEmptyBeforeAnyRowIsAdded()
+        {
+            Assert.True(new ProductsCollection().IsEmpty);
         }
 
         [Fact]

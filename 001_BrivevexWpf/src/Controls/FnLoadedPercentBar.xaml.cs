@@ -112,8 +112,7 @@ namespace Brivevex.Wpf.Controls
         }
         /// <summary>
         /// Clamps the percent to 0..100 and scales it to the width. Example: width 300, percent 45
-        /// gives 135. For 0 it returns before ShowLeftText is set, so that flag keeps its previous
-        /// value.
+        /// gives 135. ShowLeftText is set first, so 0 hides the text too.
         /// </summary>
         private double ReCalcBarWidth(double width, int percent)
         {
@@ -121,8 +120,8 @@ namespace Brivevex.Wpf.Controls
             int fn = percent;
             if (fn < 0) fn = 0;
             if (fn > 100) fn = 100;
-            if (fn == 0) return 0;
             ShowLeftText = fn > 20;
+            if (fn == 0) return 0;
             // Returning the width itself keeps a full bar exactly as wide as the control, with no
             // floating-point remainder from dividing and multiplying.
             if (fn == 100) return usefll_width;

@@ -21,9 +21,8 @@ namespace Brivevex.Wpf.Converters
                     return "Изменить";
                 }
 
-                // Only the enum member's name as a string is parsed; an enum value that is not a
-                // string becomes null and falls through to the edit caption.
-                if (Enum.TryParse(value as string, out Types.WindowState type))
+                // The mode comes as its enum value or as the member's name; both parse by name.
+                if (Enum.TryParse(value.ToString(), out Types.WindowState type))
                 {
                     switch (type)
                     {

@@ -46,11 +46,8 @@ namespace Brivevex.Wpf.Converters
                 }
                 else
                 {
-                    // The check is whether AwaitingType can be assigned to the value's runtime
-                    // type, not the reverse. For example, with a value of base type Animal and an
-                    // AwaitingType of Dog this is true, but with a Dog value and an Animal
-                    // AwaitingType it is false.
-                    return !(value.GetType().IsAssignableFrom(AwaitingType) == Inverted);
+                    // The value matches when it is of AwaitingType or of a type derived from it.
+                    return !(AwaitingType.IsAssignableFrom(value.GetType()) == Inverted);
                 }
             }
         }

@@ -47,13 +47,16 @@ namespace Brivevex.Wpf.Types
         public bool SingleSelectMode { get; set; }
 
         /// <summary>
-        /// An item that is added already checked updates the flags just as if it had been ticked.
+        /// An item that is added already checked updates the flags just as if it had been ticked;
+        /// an unchecked one means not all items are set.
         /// </summary>
         protected override void InsertItem(int index, TInput item)
         {
             base.InsertItem(index, item);
             if (item.IsChecked)
                 Item_PropertyChanged(item, new PropertyChangedEventArgs(nameof(BoolInputParam.Data)));
+            else
+                IsAllSetted = false;
         }
 
         /// <summary>

@@ -109,10 +109,11 @@ namespace Brivevex.Wpf.Types
         {
             // По всем обязательным полям
             if (obj == null) return false;
-            // A null FIO equals only a null FIO, and when it is null the INN is not compared at
-            // all.
+            // A null FIO equals only a null FIO; the INN is compared either way.
             if (this.m_FIO == null)
-                return obj.FIO == null;
+            {
+                if (obj.FIO != null) return false;
+            }
             else if (!this.m_FIO.Equals(obj.FIO))
                 return false;
 

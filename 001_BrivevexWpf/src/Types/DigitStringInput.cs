@@ -141,7 +141,8 @@ namespace Brivevex.Wpf.Types
             {
                 var ch = stringData[i];
 
-                if (!char.IsDigit(ch))
+                // A leading minus has already passed the sign check above.
+                if (!char.IsDigit(ch) && !(i == 0 && ch == '-'))
                 {
                     if (!AllowDecimal)
                     {
@@ -176,6 +177,15 @@ namespace Brivevex.Wpf.Types
                         return false;
                     }
                 }
+            }
+
+            // The whole length above also counts the separator and the fraction, so the digits
+            // before the separator are checked on their own.
+            int integerDigits = (hasDelimiter ? m_DelimiterIndex : stringData.Length) - (stringData[0] == '-' ? 1 : 0);
+            if (m_MaxDigitCount > 0 && integerDigits > m_MaxDigitCount)
+            {
+                OnDataValidationError($"Значение ограничено {m_MaxDigitCount} разрядами");
+                return false;
             }
 
             // AsLong here may be the override, so for money the maximum is compared in minor
@@ -288,17 +298,18 @@ namespace Brivevex.Wpf.Types
         }
 
         /// <summary>
-        /// Formats minor units into text. With precision 2, 5 gives "0" + separator + "5", 1234
-        /// gives "12" + separator + "34", and 1200 gives "12" with the zero fraction dropped.
+        /// Formats minor units into text. With precision 2, 5 gives "0" + separator + "05", 1234
+        /// gives "12" + separator + "34", and 1200 gives "12" with the zero fraction dropped; a
+        /// negative value gets its minus in front.
         /// </summary>
         public void SetLong(long v)
         {
-            string data = v.ToString();
+            string data = Math.Abs(v).ToString();
             if(Precission > 0)
             {
                 if(data.Length <= Precission)
                 {
-                    data = $"0{Wpf.Constants.Global.DecimalDelimiter}{data}";
+                    data = $"0{Wpf.Constants.Global.DecimalDelimiter}{data.PadLeft(Precission, '0')}";
                 }
                 else if(data.Substring(data.Length - Precission, Precission) != new string('0',Precission))
                 {
@@ -311,7 +322,7 @@ namespace Brivevex.Wpf.Types
                 }
             }
 
-            Data = data;
+            Data = v < 0 ? "-" + data : data;
         }
 
         /// <summary>
@@ -349,10 +360,12 @@ namespace Brivevex.Wpf.Types
             if (string.IsNullOrEmpty(data))
                 return "0";
 
+            // Either separator may have been typed, so the text is read with a point whatever the
+            // culture.
             double v;
-            double.TryParse(data, out v);
+            double.TryParse(data.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out v);
 
-            var str = v.ToString();
+            var str = v.ToString(CultureInfo.InvariantCulture);
             return str.Replace(",",".");
         }
 
@@ -362,8 +375,8 @@ namespace Brivevex.Wpf.Types
         }
 
         /// <summary>
-        /// Removes the separator and parses the digits, so "12,5" gives 125 with no scaling;
-        /// returns 0 if parsing fails.
+        /// Removes the separator (a comma or a point) and parses the digits, so "12,5" gives 125
+        /// with no scaling; returns 0 if parsing fails.
         /// </summary>
         public virtual long AsLong(string data)
         {
@@ -375,7 +388,7 @@ namespace Brivevex.Wpf.Types
 
             long summ = 0L;
 
-            int i = stringData.IndexOf(Wpf.Constants.Global.DecimalDelimiter);
+            int i = stringData.IndexOfAny(new[] { ',', '.' });
             if(i > -1)
             {
                 stringData = stringData.Remove(i, 1);

@@ -153,7 +153,7 @@ namespace Brivevex.Wpf.Types
         private void Validator_OnInputDataChanged(InputParamData input)
         {
             if(IsBaseInputsValid)
-            this.IsCashierExists = this.m_Cashiers.Collection.Any(c => c.INN == m_INN.TypedData && c.FIO == FIO.TypedData);
+            this.IsCashierExists = this.m_Cashiers.Collection.Any(c => c != m_EditingCashier && c.INN == m_INN.TypedData && c.FIO == FIO.TypedData);
         }
 
         public override void Dispose()

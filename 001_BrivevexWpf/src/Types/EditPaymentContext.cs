@@ -79,7 +79,7 @@ namespace Brivevex.Wpf.Types
         public RelayCommand<PartialSumm> RemoveCommand { get; private set; }
 
         /// <summary>
-        /// Remembers one removed row per payment type so Save can drop the matching incoming sum.
+        /// Remembers every removed row so Save can drop the incoming sum it was copied from.
         /// </summary>
         private void Remove(PartialSumm summ)
         {
@@ -90,10 +90,7 @@ namespace Brivevex.Wpf.Types
                 m_toDelete = new List<PartialSumm>();
             }
 
-            if (!m_toDelete.Any(s => s.SelectedType == summ.SelectedType))
-            {
-                m_toDelete.Add(summ);
-            }
+            m_toDelete.Add(summ);
         }
         #endregion
 
@@ -136,9 +133,9 @@ namespace Brivevex.Wpf.Types
                 {
                     if (td.SelectedType == PaymentType.UnKnown) continue;
 
-                    // Removes only the first incoming sum of that type, so with duplicate types
-                    // one removal drops one entry.
-                    var findedSumm = m_IncomedSumms.FirstOrDefault(s => s.SelectedType == td.SelectedType);
+                    // Removes the incoming sum the row was copied from; a row added in this popup
+                    // has none.
+                    var findedSumm = m_BaseSummsMap.FirstOrDefault(m => m.Value == td).Key;
                     if (findedSumm != null)
                     {
                         m_IncomedSumms.Remove(findedSumm);
@@ -205,9 +202,9 @@ namespace Brivevex.Wpf.Types
             // At most one row per payment type, so the row limit is the number of types.
             m_MaxCount = Helpers.AllPaymentTypes.Length;
 
-            AddCommand.Executable = partialSumms.Count < m_MaxCount;
+            AddCommand.Executable = EditingSumms.Count < m_MaxCount;
             // At least one row must remain, so removing is off when there is one row or none.
-            RemoveCommand.Executable = partialSumms.Count > 1;
+            RemoveCommand.Executable = EditingSumms.Count > 1;
         }
 
 

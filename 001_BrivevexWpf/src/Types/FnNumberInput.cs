@@ -29,10 +29,10 @@ namespace Brivevex.Wpf.Types
 
         protected override bool IsEmptyCheck()
         {
-            // Empty but with a positive value is still reported as empty.
-            if (!base.IsEmptyCheck()) return false;
+            // Empty text, or a number that is not above zero, counts as empty.
+            if (base.IsEmptyCheck()) return true;
 
-            return AsLong() > 0;
+            return AsLong() <= 0;
         }
 
         protected override bool IsDataValid (object data)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Brivevex.Wpf.Types
 {
@@ -63,7 +64,8 @@ namespace Brivevex.Wpf.Types
             {
                 if (!String.IsNullOrEmpty(str))
                 {
-                    if (Char.IsDigit(str[str.Length - 1]) == false)
+                    // Every character is checked, since a pasted value arrives whole.
+                    if (str.All(Char.IsDigit) == false)
                     {
                         HandleErrorMessage(nameof(Data), "Допустим ввод только цифр");
                         return false;

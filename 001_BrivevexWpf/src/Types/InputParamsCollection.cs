@@ -310,13 +310,14 @@ namespace Brivevex.Wpf.Types
 
         /// <summary>
         /// The setter raises TypedData only when the base Data setter actually stored the value.
-        /// The flag is reset afterwards so the next call starts clean.
+        /// The flag is reset before, since a change made through Data leaves it set.
         /// </summary>
         public TData TypedData
         {
             get { return GetStrictData(); }
             set
             {
+                m_baseDataChanged = false;
                 Data = value;
                 if (m_baseDataChanged)
                 {

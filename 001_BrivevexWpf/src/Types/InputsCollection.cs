@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace Brivevex.Wpf.Types
 {
 	/// <summary>
-	/// Set of inputs: null and duplicate adds are ignored. Dispose removes the property handler
-	/// from each input and clears the set.
+	/// Set of inputs: null and duplicate adds are ignored. Add attaches the property handler to
+	/// each input; Dispose removes it and clears the set.
 	/// </summary>
 	public class InputsCollection<TInput> : ViewModelBase, IDisposable where TInput : InputParamData
 	{
@@ -19,7 +19,8 @@ namespace Brivevex.Wpf.Types
 		{
 			if (input == null) return;
 
-			m_Inputs.Add(input);
+			if (m_Inputs.Add(input))
+				SubscribeInput(input, true);
 		}
 
 		private void SubscribeInput(TInput input, bool subscribe)

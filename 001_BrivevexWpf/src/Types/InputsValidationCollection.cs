@@ -38,9 +38,10 @@ namespace Brivevex.Wpf.Types
 		#region Bindings
 		protected override void Input_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			// Only these three property names trigger a recheck.
+			// Only these four property names trigger a recheck.
 			switch (e.PropertyName)
 			{
+				case nameof(InputParamData.IsEmpty):
 				case nameof(InputParamData.IsEnabled):
 				case nameof(InputParamData.IsVisible):
 				case nameof(InputParamData.HasErrorMessage):

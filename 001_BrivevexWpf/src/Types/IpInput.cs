@@ -119,6 +119,10 @@ namespace Brivevex.Wpf.Types
                     }
                 }
             }
+            else
+            {
+                return false;
+            }
 
             return true;
         }

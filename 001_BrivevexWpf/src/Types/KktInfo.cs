@@ -217,7 +217,7 @@ namespace Brivevex.Wpf.Types
             try
             {
                 // Work runs on a pool thread, so the catch below sees only errors from scheduling;
-                // failures in load or save are not logged here.
+                // failures in load or save are logged when the task fails.
                 Task.Run(() =>
                 {
                     if (string.IsNullOrEmpty(newName))
@@ -238,7 +238,7 @@ namespace Brivevex.Wpf.Types
                     }
                     else return;
                     file.Save();
-                });
+                }).ContinueWith(t => Logger.Error(t.Exception, $"{nameof(SaveKktName)} exception"), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception err)
             {

@@ -50,7 +50,8 @@ namespace Brivevex.Wpf.Types
 				}
 				if (m_binded)
 				{
-					m_bindedProperty.SetValue(m_bindedInstance, value);
+					// The checked values, as the getter gives them.
+					m_bindedProperty.SetValue(m_bindedInstance, Value);
 				}
 			}
 		}

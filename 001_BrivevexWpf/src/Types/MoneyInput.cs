@@ -33,7 +33,7 @@ namespace Brivevex.Wpf.Types
 
         /// <summary>
         /// Pads the fraction to the precision. "12,5" gives 1250, "12" gives 1200, "12,05" gives
-        /// 1205. Only the configured separator is found here.
+        /// 1205. The separator may be a comma or a point.
         /// </summary>
         public override long AsLong(string input)
         {
@@ -45,7 +45,7 @@ namespace Brivevex.Wpf.Types
 
             long summ = 0L;
 
-            int i = stringInput.IndexOf(Wpf.Constants.Global.DecimalDelimiter);
+            int i = stringInput.IndexOfAny(new[] { ',', '.' });
             if (i > -1)
             {
                 var l = stringInput.Length - i - 1;

@@ -14,8 +14,8 @@ namespace Brivevex.Wpf.Types
         private void SetDefaultValues()
         {
             Title = "Порт";
-            // The upper limit is inclusive, so 65536 itself passes.
-            MaxValue = 65536;
+            // The upper limit is inclusive: 65535 is the highest port.
+            MaxValue = 65535;
             AllowDecimal = false;
             AllowNegative = false;
             AllowZeroInput = true;

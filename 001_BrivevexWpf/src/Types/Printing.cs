@@ -29,28 +29,30 @@ namespace Brivevex.Wpf.Types
 		{
 			PrintDialog printDialog = new PrintDialog();
 
-			PrintServer ps = new PrintServer();
+			using PrintServer ps = new PrintServer();
+			using PrintQueue pdfQueue = new PrintQueue(ps, "Microsoft Print to PDF");
 
 			// Preselects the PDF queue, but the user still has to confirm the dialog.
-			printDialog.PrintQueue = new PrintQueue(ps, "Microsoft Print to PDF");
+			printDialog.PrintQueue = pdfQueue;
 
 			if (printDialog.ShowDialog() == true)
 			{
-				var doc = BuildFlowDocument(printDialog, table, title, fileName);
+				var doc = BuildFlowDocument(printDialog, table, title);
 
-				printDialog.PrintDocument(((IDocumentPaginatorSource)doc).DocumentPaginator, "");
+				// The file name goes as the job's description, which the PDF queue offers as the
+				// name of the file to save.
+				printDialog.PrintDocument(((IDocumentPaginatorSource)doc).DocumentPaginator, fileName ?? "");
 			}
 		}
 
 		/// <summary>
 		/// Page size is taken from the chosen printer's printable area, so the dialog must be
-		/// confirmed first. fileName only becomes the document's Name.
+		/// confirmed first.
 		/// </summary>
-		private static FlowDocument BuildFlowDocument(PrintDialog printDialog, Table table, string title, string fileName = null)
+		private static FlowDocument BuildFlowDocument(PrintDialog printDialog, Table table, string title)
 		{
 			FlowDocument doc = new FlowDocument
 			{
-				Name = fileName,
 				PageWidth = printDialog.PrintableAreaWidth,
 				PageHeight = printDialog.PrintableAreaHeight
 			};

@@ -705,18 +705,24 @@ namespace Brivevex.Wpf.Types
       switch(selectedNDS.Value)
       {
         case Brivevex.Core.Kkt.NDS._20: 
-        case Brivevex.Core.Kkt.NDS._20_120:
           // The 20% of price times count is rounded to 2 places. Example: price 150.00 and count 3
-          // give 450 / 100 * 20 = 90.00. The CalcVat rates use the same formula.
+          // give 450 / 100 * 20 = 90.00.
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() / 100 * 20, 2).ToString();
           break;
+        case Brivevex.Core.Kkt.NDS._20_120:
+          // The calculated rates take the share of VAT included in the amount: 450 * 20 / 120 = 75.00.
+          this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() * 20 / 120, 2).ToString();
+          break;
         case Brivevex.Core.Kkt.NDS._10:
-        case Brivevex.Core.Kkt.NDS._10_110:
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() / 100 * 10, 2).ToString();
+          break;
+        case Brivevex.Core.Kkt.NDS._10_110:
+          this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal() * 10 / 110, 2).ToString();
           break;
         case Brivevex.Core.Kkt.NDS._0:
         case Brivevex.Core.Kkt.NDS.No:
-          // For 0% and no-VAT, the field receives the full price times count, not a zero tax.
+          // For 0% and no-VAT, the field receives the full price times count, not a zero tax:
+          // the receipt sends these sums as its amounts at 0% (1104) and without VAT (1105).
           this.NDS_Summ.Data = Math.Round(this.Price.AsDecimal() * this.Count.AsDecimal(), 2).ToString();
           break;
         default:

@@ -10,7 +10,7 @@ namespace Brivevex.Wpf.Types
     /// </summary>
     public class ProductsCollection : SubscribingObservableCollection<ProductRowDataContext>, IDisposable
     {
-        private bool m_IsEmpty;
+        private bool m_IsEmpty = true;
         private bool m_IsValid;
 
         #region Properties

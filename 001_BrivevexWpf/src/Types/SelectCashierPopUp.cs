@@ -65,7 +65,7 @@ namespace Brivevex.Wpf.Types
         }
 
         #region SelectCommand
-        public ActionCommand SelectCommand => new ActionCommand(Select, true);
+        public ActionCommand SelectCommand { get; private set; }
 
         private void Select()
         {
@@ -92,10 +92,12 @@ namespace Brivevex.Wpf.Types
 
         /// <summary>
         /// Runs from the base constructor, so the inputs exist before any handler fires. The
-        /// initial selection is copied because the change event has already passed.
+        /// initial selection is copied because the change event has already passed. The select
+        /// command is made once here, and stays off until a cashier is selected.
         /// </summary>
         protected override void InitInputs()
         {
+            SelectCommand = new ActionCommand(Select, false);
             CashierInn = new INN_Input { Title = "ИНН кассира" };
             Cashiers = new CashiersComboboxInput { Title = "Кассир" };
 

@@ -38,7 +38,7 @@ namespace Brivevex.Wpf.Types
             {
                 if (folder.StartsWith("\\"))
                 {
-                    var process = new Process();
+                    using var process = new Process();
                     process.StartInfo.FileName = "explorer";
                     process.StartInfo.Arguments = "\"" + folder + "\"";
                     process.StartInfo.CreateNoWindow = false;

@@ -61,7 +61,8 @@ namespace Brivevex.Wpf.ViewModel
       /// <summary>
       /// Order matters: inputs are added to the Validator before subscribing, then derived rules
       /// are set up. These are virtual calls from the constructor, so derived fields are not yet
-      /// initialised when they run.
+      /// initialised when they run. IsValid is copied at the end, as the inputs may have made it
+      /// valid before the subscription.
       /// </summary>
       public InputValidatingViewModel()
       {
@@ -69,6 +70,8 @@ namespace Brivevex.Wpf.ViewModel
 
          this.SubscribeValidator(this.Validator, subscribe: true);
          this.InitBaseValidatingRules();
+
+         this.IsValidInputs = this.Validator.IsValid;
       }
 
       private void SubscribeValidator(Validator validator, bool subscribe)

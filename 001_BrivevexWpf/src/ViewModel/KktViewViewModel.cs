@@ -432,8 +432,8 @@ namespace Brivevex.Wpf.ViewModel
 			SelectedKkt = itemModel.Info;
 			KktHasRnm= itemModel?.Info.HasRegNumber?? false;
 
-			// Register events are rewired only when the item has a read response, so an item
-			// without one leaves the previous register's handlers attached.
+			// Register events are rewired only when the item has a read response; an item without
+			// one only detaches the previous register's handlers.
 			if (itemModel.KktReadResponse != null)
 			{
 				UpdateKktInfo();
@@ -447,6 +447,11 @@ namespace Brivevex.Wpf.ViewModel
 
 				SubscribeInfo(itemModel?.Info, true);
 				m_LastKkktInfo = itemModel?.Info;
+			}
+			else if (m_LastKkktInfo != null)
+			{
+				SubscribeInfo(m_LastKkktInfo, false);
+				m_LastKkktInfo = null;
 			}
 		}
 
@@ -622,8 +627,9 @@ namespace Brivevex.Wpf.ViewModel
 					if (IsReceipt)
 					{
 						var itags = receiptData.GetTags();
-						// The last non-empty, non-"0" value among these tags wins, so the order of
-						// GetTags decides the sum shown.
+						// The receipt was paid by these tags together, so their sums (in kopecks)
+						// add up to the sum shown.
+						long paid = 0;
 						foreach (var tag in itags)
 						{
 							switch (tag.Number)
@@ -635,9 +641,10 @@ namespace Brivevex.Wpf.ViewModel
 								case 1217:
 									{
 										var stringTag = tag as IStringTag;
-										if ((stringTag != null) && (!string.IsNullOrEmpty(stringTag.Value)) && (stringTag.Value != "0"))
+										if ((stringTag != null) && long.TryParse(stringTag.Value, out long part) && (part != 0))
 										{
-											LastDocSumm = stringTag.Value;
+											paid += part;
+											LastDocSumm = paid.ToString();
 										}
 									}
 									break;

@@ -143,8 +143,8 @@ namespace Brivevex.Wpf.ViewModel
 		void HandleNavigationContext(Page page)
 		{
 			var pg = page as WorkflowPage;
-			// The null check is on page, so a Page that is not a WorkflowPage throws here on pg.
-			if (page == null)
+			// A Page that is not a WorkflowPage has no navigation to show.
+			if (pg == null)
 				return;
 			var navContext = this.NavigationPanelContext;
 			if (navContext == null)

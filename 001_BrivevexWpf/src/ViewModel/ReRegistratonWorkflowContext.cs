@@ -50,6 +50,8 @@ namespace Brivevex.Wpf.ViewModel
 
         private RegDataResponseData m_currentRegistrationInfo;
 
+        private const string NoRegistrationInfoMessage = "Не найдены данные последней регистрации ККТ, перерегистрация невозможна";
+
         private ReasonDataContext m_SelectedReasonData;
 
         public ReasonDataContext SelectedReasonData
@@ -747,6 +749,8 @@ namespace Brivevex.Wpf.ViewModel
                 Logger.Error(ex, "ReRegistratonWorkflowContext submit error");
 
                 string msg = "Не удалось перерегистрировать ККТ с указанными параметрами.\r\n" + "Пожалуйста, повторите процедуру перерегистрации и проверьте корректность вводимых данных";
+                if (m_currentRegistrationInfo == null)
+                    msg = NoRegistrationInfoMessage;
 
                 // try get error from command
                 if (!string.IsNullOrEmpty(resultResponse?.ErrorDescription))
@@ -800,11 +804,12 @@ namespace Brivevex.Wpf.ViewModel
 
                 }
 
-                // The thrown exception is caught at the bottom of this method and only logged. The
-                // wizard therefore opens with empty prefill, and OnSubmit will then fail when it
-                // reads m_currentRegistrationInfo.MODE.
+                // The user is told, and the thrown exception is caught and logged at the bottom of
+                // this method. The wizard opens with empty prefill, and OnSubmit then fails with
+                // the same message.
                 if (this.m_currentRegistrationInfo == null)
                 {
+                    App.ShowErrorMessage(NoRegistrationInfoMessage);
                     throw new InvalidOperationException("NO_REGISTRATION_INFO");
                 }
 

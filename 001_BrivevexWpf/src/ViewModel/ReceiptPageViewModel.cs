@@ -845,7 +845,7 @@ namespace Brivevex.Wpf.ViewModel
 				new ComboBoxBoolValueParam()
 				{
 					Title = "Возврат аванса",
-					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.EXPENSE_RETURN}
+					Value = new ReceiptTypeInfo{ IsAdvance = true, ReceiptType = ReceiptType.Product, OperationType = OPERATION_TYPE.INCOME_RETURN}
 				},
 				new ComboBoxBoolValueParam()
 				{

@@ -252,7 +252,7 @@ namespace Brivevex.Wpf.ViewModel
 					// The OISM address is written only when one is entered and it differs from
 					// what the device last reported. A failed write is only logged and
 					// registration still goes ahead.
-					if (!string.IsNullOrEmpty(site) && last.OISM_URL.Get_URL() != site)
+					if (!string.IsNullOrEmpty(site) && last?.OISM_URL?.Get_URL() != site)
 					{
 						var oismResult = new WriteParamsCommand( KktHost ).Execute(
 							new WriteParamsRequestData
@@ -284,7 +284,7 @@ namespace Brivevex.Wpf.ViewModel
 				SubmitResult.OFD = ofdParams.Name;
 				SubmitResult.OfdSite = deviceEmail;
 				SubmitResult.KktRegNumber = App.Context.SelectedKkt.KktRegNumber;
-				SubmitResult.FnRegNumber = last.FN_SERIAL;
+				SubmitResult.FnRegNumber = last?.FN_SERIAL;
 
 				// Blocks the calling thread for 500 ms before reading the registration info back
 				// from the device.

@@ -142,14 +142,18 @@ namespace Brivevex.Wpf.Types.Workflow
                         }
                     }
 
-                    ((MainWorkflowContext)m_pageNavigationContext).SetNextPage(this, nextPage);
+                    var mainContext = (MainWorkflowContext)m_pageNavigationContext;
+                    // A command that leads back to this page runs on the page shown, which is the
+                    // one left.
+                    mainContext.SetNextPage(nextPage == this ? mainContext.MainWindowViewModel.CurrentPage as WorkflowPage : this, nextPage);
                 }
                 catch (Exception ex)
                 {
                     // Any failure is only logged, including a context that is not a
-                    // MainWorkflowContext. The created page is then disposed.
+                    // MainWorkflowContext. A page created for this command is then disposed; a
+                    // page led back to stays.
                     Logger.Error(ex, $"CreateNavigationAction exception on page '{nextPage?.GetType().FullName ?? "NULL"}'");
-                    try { if (nextPage != null) { (nextPage as IDisposable)?.Dispose(); } } catch { }
+                    try { if (nextPage != null && nextPage != this) { (nextPage as IDisposable)?.Dispose(); } } catch { }
                 }
             }, true);
         }

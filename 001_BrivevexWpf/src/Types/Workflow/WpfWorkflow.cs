@@ -151,7 +151,7 @@ namespace Brivevex.Wpf.Types.Workflow
             {
                 var prev = m_workflowPages[prevIndex];
                 this.CurrentPage = prev;
-                prev.OnNavigate(m_pageContext);
+                prev.OnReturn(m_pageContext);
             }
             else
             {

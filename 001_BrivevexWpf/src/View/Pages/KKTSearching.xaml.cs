@@ -85,8 +85,14 @@ namespace Brivevex.Wpf.View.Pages
             m_CancelationTokenSource = new CancellationTokenSource();
             var ct = m_CancelationTokenSource.Token;
             // The search runs off the UI thread; the token is checked only after scanning
-            // finishes, and results reach the UI through the dispatcher in NextPage.
-            Task.Run(() => SearchKkts(ct), ct);
+            // finishes, and results reach the UI through the dispatcher in NextPage. A failed
+            // search is logged and opens the result page with what was found.
+            Task.Run(() => SearchKkts(ct), ct).ContinueWith(t =>
+            {
+                Logger.Error(t.Exception, "KktSearching search exception");
+                if (!ct.IsCancellationRequested)
+                    NextPage();
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void NextPage()

@@ -12,8 +12,8 @@ namespace Brivevex.Wpf.View.Pages
     public partial class KktList
     {
         /// <summary>
-        /// Starts at zero and changes only through CollectionChanged, so items already in a
-        /// collection when it is assigned are not counted until the next add or remove.
+        /// Starts at zero; it is set when a collection is assigned through the CLR setter and then
+        /// follows that collection's CollectionChanged.
         /// </summary>
         public static readonly DependencyProperty KktCountProperty = DependencyProperty.Register("KktCount", typeof(int), typeof(KktList), new PropertyMetadata(0));
         /// <summary>
@@ -42,11 +42,14 @@ namespace Brivevex.Wpf.View.Pages
         {
             get { return (ObservableCollection<KktListItemModel>)GetValue(KktCollectionProperty); }
             // Only assignments through this setter subscribe; a binding or style that sets the
-            // property directly skips SubscribeCollection. A previously assigned collection keeps
+            // property directly skips SubscribeCollection. The collection assigned before loses
             // its handler.
             set
             {
+                if (KktCollection != null)
+                    SubscribeCollection(false);
                 SetValue(KktCollectionProperty, value);
+                KktCount = value?.Count ?? 0;
                 if (value != null)
                     SubscribeCollection(true);
             }

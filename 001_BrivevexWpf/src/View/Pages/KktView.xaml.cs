@@ -81,7 +81,8 @@ namespace Brivevex.Wpf.View.Pages
             this.SubscribeInfo(info, subscribe: true);
             App.Context.SelectedKkt = info;
             // The name editor is only wired while a register is selected, because its handler
-            // writes to App.Context.SelectedKkt.
+            // writes to App.Context.SelectedKkt; it is detached first so it is attached only once.
+            this.SubscribeTextEditor(this.KktNameEditor, subscribe: false);
             this.SubscribeTextEditor(this.KktNameEditor, subscribe: info != null);
             listViewModel.SetListItem(selectedItem);
 
