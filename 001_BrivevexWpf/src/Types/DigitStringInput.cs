@@ -15,6 +15,11 @@ namespace Brivevex.Wpf.Types
 
         private const int DefaultPrecission = 2;
 
+        /// <summary>
+        /// Either may be typed as the decimal separator.
+        /// </summary>
+        protected static readonly char[] DecimalSeparators = { ',', '.' };
+
         #endregion
 
         #region Private fields
@@ -388,7 +393,7 @@ namespace Brivevex.Wpf.Types
 
             long summ = 0L;
 
-            int i = stringData.IndexOfAny(new[] { ',', '.' });
+            int i = stringData.IndexOfAny(DecimalSeparators);
             if(i > -1)
             {
                 stringData = stringData.Remove(i, 1);

@@ -45,7 +45,7 @@ namespace Brivevex.Wpf.Types
 
             long summ = 0L;
 
-            int i = stringInput.IndexOfAny(new[] { ',', '.' });
+            int i = stringInput.IndexOfAny(DecimalSeparators);
             if (i > -1)
             {
                 var l = stringInput.Length - i - 1;
