@@ -146,12 +146,11 @@ namespace Brivevex.Core.Kkt.Commands
 		{
 			try
 			{
-				JObject jRequestCommand = serializedRequest;
-				if (jRequestCommand != null)
+				if (serializedRequest != null)
 				{
-					if (!jRequestCommand.ContainsKey("TIMESTAMP"))
+					if (!serializedRequest.ContainsKey("TIMESTAMP"))
 					{
-						jRequestCommand.Add("TIMESTAMP", Global.ToUnixTime(DateTime.Now));
+						serializedRequest.Add("TIMESTAMP", Global.ToUnixTime(DateTime.Now));
 					}
 				}
 			}
@@ -174,10 +173,10 @@ namespace Brivevex.Core.Kkt.Commands
 			// and COMMAND.
 			if (response == null)
 			{
-				var response2 = new TResponse();
-				response2.COMMAND = Name;
-				response2.ErrorDescription = "No response";
-				return response2;
+				var noResponse = new TResponse();
+				noResponse.COMMAND = Name;
+				noResponse.ErrorDescription = "No response";
+				return noResponse;
 			}
 
 			return response.ToObject<TResponse>();
