@@ -10,13 +10,13 @@ namespace Brivevex.Core
     public static class ENUMS
     {
         public static string ToPostValue(this AGENT agent) => ((int)agent).ToString();
-        public static string ToPostValue(this MODE agent) => ((int)agent).ToString();
-        public static string ToPostValue(this TAX_TYPE agent) => ((int)agent).ToString();
+        public static string ToPostValue(this MODE mode) => ((int)mode).ToString();
+        public static string ToPostValue(this TAX_TYPE taxType) => ((int)taxType).ToString();
         public static string ToPostValue(this OPERATION_TYPE oType) => ((int)oType).ToString();
-        public static string ToPostValue(this NDS oType) => ((int)oType).ToString();
-        public static string ToPostValue(this SUBJECT oType) => ((int)oType).ToString();
-        public static string ToPostValue(this PAYMENT oType) => ((int)oType).ToString();
-        public static string ToPostValue(this REREG_REASON oType) => ((int)oType).ToString();
-        public static string ToPostValue(this Kkt.ENUMS.FfdVersion oType) => ((int)oType).ToString();
+        public static string ToPostValue(this NDS nds) => ((int)nds).ToString();
+        public static string ToPostValue(this SUBJECT subject) => ((int)subject).ToString();
+        public static string ToPostValue(this PAYMENT payment) => ((int)payment).ToString();
+        public static string ToPostValue(this REREG_REASON reason) => ((int)reason).ToString();
+        public static string ToPostValue(this Kkt.ENUMS.FfdVersion ffdVersion) => ((int)ffdVersion).ToString();
     }
 }

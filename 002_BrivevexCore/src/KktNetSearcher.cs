@@ -43,19 +43,19 @@ namespace Brivevex.Core
             try
             {
                 m_CancellationToken = cancellationToken;
-                var lst = GetNetworkInterfaces();
-                if (lst.Length == 0)
+                var interfaces = GetNetworkInterfaces();
+                if (interfaces.Length == 0)
                     return new DeviceCheckResult[0];
-                foreach (var i in lst)
+                foreach (var i in interfaces)
                 {
                     // Loopback is skipped; scanning 127.0.0.x would only find this machine.
                     if (i.IP == "127.0.0.1")
                         continue;
-                    Ping_all(i);
+                    PingAll(i);
                 }
 
                 // Waits for every HTTP probe task; tasks are only added from this thread during
-                // Ping_all, so the list is complete by now.
+                // PingAll, so the list is complete by now.
                 Task.WhenAll(m_pingList).Wait();
                 while (m_requestCount > 0 && m_AllrequestsStarted)
                 {
@@ -81,7 +81,7 @@ namespace Brivevex.Core
         /// attempt and a 100 ms timeout, so a full sweep of unresponsive hosts takes about 25
         /// seconds per interface.
         /// </summary>
-        private void Ping_all(NetworkInterfaceInfo info)
+        private void PingAll(NetworkInterfaceInfo info)
         {
             var arrIp = info.IP.Split('.');
             for (int i = 2; i <= 255; i++)
@@ -114,9 +114,8 @@ namespace Brivevex.Core
                         Interlocked.Increment(ref m_requestCount);
                         var task = new Task(() =>
                         {
-                            PingComplited(host);
+                            CheckHost(host);
                             Interlocked.Decrement(ref m_requestCount);
-                            return;
                         });
                         m_pingList.Add(task);
                         task.Start();
@@ -133,7 +132,7 @@ namespace Brivevex.Core
         /// Sends a READ command to the register port and records the host only if the reply
         /// contains an OK result. Network errors and non-register replies are swallowed.
         /// </summary>
-        private void PingComplited(string ip)
+        private void CheckHost(string ip)
         {
             try
             {
@@ -175,7 +174,7 @@ namespace Brivevex.Core
                     {
                         using (Stream stream = webEx.Response.GetResponseStream())
                         {
-                            string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
+                            new StreamReader(stream, Encoding.UTF8).ReadToEnd();
                         }
                     }
                     catch { }
@@ -191,26 +190,24 @@ namespace Brivevex.Core
         {
             string ip = (string)e.UserState;
 
-            string jsonRequestValue = "{ \"COMMAND\": \"READ\", \"DATA\": {} }";
-            StringContent request = new StringContent(jsonRequestValue, Encoding.UTF8, "application/json");
             try
             {
                 await Task.Delay(1000);
-                HttpWebRequest request2 = (HttpWebRequest)WebRequest.Create("http://" + ip + ":" + KktPort);
-                request2.Method = "POST";
-                request2.ContentType = "application/json; charset=utf-8";
-                using (var streamWriter = new StreamWriter(request2.GetRequestStream()))
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + ip + ":" + KktPort);
+                request.Method = "POST";
+                request.ContentType = "application/json; charset=utf-8";
+                using (var streamWriter = new StreamWriter(request.GetRequestStream()))
                 {
                     streamWriter.Write("{\"COMMAND\":\"READ\",\"DATA\":{}}");
                 }
-                using var response = request2.GetResponse();
+                using var response = request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
                 var responseString = RequestHelper.ConvertTo_CP866(responseStream);
                 if (responseString.Contains("\"RESULT\":\"OK\""))
                 {
                     DeviceCheckResult checkResult = new DeviceCheckResult();
                     checkResult.HostInfo = new KktHostInfo(ip, KktPort);
-                    // Quotes are escaped before parsing here, unlike in PingComplited.
+                    // Quotes are escaped before parsing here, unlike in CheckHost.
                     var json = RequestHelper.EscapeQuotes(responseString);
                     var respJson = JsonConvert.DeserializeObject<ResponseJson<ReadResponseData>>(json);
                     checkResult.ReadResponse = respJson?.DATA;
@@ -236,14 +233,7 @@ namespace Brivevex.Core
             {
                 ReadKktCommand readKkt = new ReadKktCommand(connectionInfo);
                 var kktResponse = readKkt.Execute();
-                if (kktResponse?.IsOK == true)
-                {
-                    return kktResponse.DATA;
-                }
-                else
-                {
-                    return null;
-                }
+                return kktResponse?.IsOK == true ? kktResponse.DATA : null;
             }
             catch (Exception ex)
             {
@@ -270,7 +260,7 @@ namespace Brivevex.Core
                 if (ni.OperationalStatus == OperationalStatus.Up)
                 {
                     var ipProps = ni.GetIPProperties();
-                    foreach (UnicastIPAddressInformation ip in ni.GetIPProperties().UnicastAddresses)
+                    foreach (UnicastIPAddressInformation ip in ipProps.UnicastAddresses)
                     {
                         if (ip.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
@@ -292,7 +282,7 @@ namespace Brivevex.Core
         /// Probes each local IPv4 address on the configured register port and keeps those that
         /// answer READ with OK; one KktHostInfo is reused across iterations.
         /// </summary>
-        private string[] Method1()
+        private string[] GetLocalKktAddresses()
         {
             List<String> ipList = new List<String>();
             IPHostEntry host = Dns.GetHostEntry(Dns.GetHostName());

@@ -40,12 +40,10 @@ namespace Brivevex.Core.Kkt.Commands
 			try
 			{
 				// Null fields are left out of the JSON before it is sent.
-				var rrequestResponse = RequestHelper.MakePostRequest(JObject.FromObject(Request,
+				var requestResponse = RequestHelper.MakePostRequest(JObject.FromObject(Request,
 				new Newtonsoft.Json.JsonSerializer() {NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore}
 				), m_ConnectionInfo, In866);
-				{
-					HandleResponse(rrequestResponse);
-				}
+				HandleResponse(requestResponse);
 			}
 			catch(Exception ex)
 			{

@@ -5,7 +5,7 @@ namespace Brivevex.Core.Kkt.Commands
 		/// <summary>
 		/// The flag picks the start or stop blink command name; the request is empty either way.
 		/// </summary>
-		public HighlightKktCommand(bool hightlight, KktHostInfo connectionInfo) : base(hightlight ? KktCommandNames.START_BLINK : KktCommandNames.STOP_BLINK, connectionInfo)
+		public HighlightKktCommand(bool highlight, KktHostInfo connectionInfo) : base(highlight ? KktCommandNames.START_BLINK : KktCommandNames.STOP_BLINK, connectionInfo)
 		{
 		}
 	}
