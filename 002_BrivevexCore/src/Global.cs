@@ -20,14 +20,13 @@ namespace Brivevex.Core
         /// </summary>
         public static DateTime ParseUnixTime(this string unixStringTime)
         {
-            DateTime result = DateTime.MinValue;
             long timestamp;
             if (Int64.TryParse(unixStringTime, out timestamp))
             {
-                System.DateTime start = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                DateTime start = new DateTime(1970, 1, 1, 0, 0, 0, 0);
                 return start.AddSeconds(timestamp);
             }
-            return result;
+            return DateTime.MinValue;
         }
 
         /// <summary>
@@ -50,7 +49,7 @@ namespace Brivevex.Core
         {
             if (arr == null)
                 return null;
-            using (MD5 md5 = System.Security.Cryptography.MD5.Create())
+            using (MD5 md5 = MD5.Create())
             {
                 return BitConverter.ToString(md5.ComputeHash(arr));
             }

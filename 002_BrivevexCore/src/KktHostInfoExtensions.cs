@@ -19,14 +19,7 @@ namespace Brivevex.Core
                 ReadKktCommand readKkt = new ReadKktCommand(info);
                 var kktResponse = readKkt.Execute();
                 // A null response counts as failure, same as an explicit error result.
-                if (kktResponse?.IsOK == true)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
+                return kktResponse?.IsOK == true;
             }
             catch (Exception)
             {

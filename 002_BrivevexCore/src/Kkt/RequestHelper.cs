@@ -96,13 +96,11 @@ namespace Brivevex.Core.Kkt
 
             string responseString = convertFrom866 ? ConvertTo_CP866(response.GetResponseStream()) : ConvertTo_UTF(response.GetResponseStream());
 
-            RequestResponse result = new RequestResponse()
+            return new RequestResponse()
             {
                 ResponseCode = HttpStatusCode.OK,
                 ConvertedResponse = JObject.Parse(responseString)
             };
-
-            return result;
         }
 
         private static RequestResponse PostRequestV2(KktHostInfo con, string post_json)
@@ -115,18 +113,16 @@ namespace Brivevex.Core.Kkt
             int lastBracketNdx = rawResponse.LastIndexOf('}') + 1;
             string body = rawResponse.Substring(startBracketNdx, lastBracketNdx - startBracketNdx);
 
-            RequestResponse result = new RequestResponse()
+            return new RequestResponse()
             {
                 ResponseCode = HttpStatusCode.OK,
                 ConvertedResponse = JObject.Parse(body)
-            };            
-
-            return result;
+            };
         }
 
         private static RequestResponse PostRequestV3(KktHostInfo con, string post_json)
         {
-            var ipAddr = System.Net.IPAddress.Parse(con.Ip);
+            var ipAddr = IPAddress.Parse(con.Ip);
             var localEndPoint = new IPEndPoint(ipAddr, con.Port);
 
             // Creation TCP/IP Socket using Socket Class Constructor
@@ -165,13 +161,11 @@ namespace Brivevex.Core.Kkt
             int lastBracketNdx = responseString.LastIndexOf('}') + 1;
             string body = responseString.Substring(startBracketNdx, lastBracketNdx - startBracketNdx);
 
-            RequestResponse result = new RequestResponse()
+            return new RequestResponse()
             {
                 ResponseCode = HttpStatusCode.OK,
                 ConvertedResponse = JObject.Parse(body)
             };
-
-            return result;
         }
 
         private static RequestResponse PostRequestV4(KktHostInfo con, string post_json)
@@ -191,14 +185,12 @@ namespace Brivevex.Core.Kkt
 
             // ResponseCode is the actual HTTP status, and an error status sets HasError; a non-JSON
             // error body makes JObject.Parse throw, which leads into HandleRequestException.
-            RequestResponse result = new RequestResponse()
+            return new RequestResponse()
             {
                 ResponseCode = httpResponse.StatusCode,
                 HasError = !httpResponse.IsSuccessStatusCode,
                 ConvertedResponse = JObject.Parse(responseJson)
             };
-
-            return result;
         }
 
         private static async Task<RequestResponse> PostRequestAsyncV4(KktHostInfo con, string post_json)
@@ -213,14 +205,12 @@ namespace Brivevex.Core.Kkt
             // the caller turns into an error result.
             var responseJson = await response.Content?.ReadAsStringAsync();
 
-            RequestResponse result = new RequestResponse()
+            return new RequestResponse()
             {
                 ResponseCode = response.StatusCode,
                 HasError = !response.IsSuccessStatusCode,
                 ConvertedResponse = JObject.Parse(responseJson)
             };
-
-            return result;
         }
 
         /// <summary>
@@ -229,12 +219,11 @@ namespace Brivevex.Core.Kkt
         /// </summary>
         public static string ConvertTo_CP866(Stream response)
         {
-            string reponseString = null;
+            string responseString = null;
             Encoding encoding = Encoding.GetEncoding(866);
             using (StreamReader reader = new StreamReader(response, encoding))
-                reponseString = reader.ReadToEnd();
-            reponseString = EscapeQuotes(reponseString); // Иначе будет ошибка при конвертации из строки в JSON.
-            return reponseString;
+                responseString = reader.ReadToEnd();
+            return EscapeQuotes(responseString); // Иначе будет ошибка при конвертации из строки в JSON.
         }
 
         public static string ConvertTo_UTF(Stream response)
@@ -337,7 +326,7 @@ namespace Brivevex.Core.Kkt
                         using (var s = wEx.Response.GetResponseStream())
                         {
                             responseString = new StreamReader(s, Encoding.UTF8).ReadToEnd();
-                            result.ResponseCode = (wEx.Response as System.Net.HttpWebResponse)?.StatusCode;
+                            result.ResponseCode = (wEx.Response as HttpWebResponse)?.StatusCode;
                             result.OnErrorRawResponse = responseString;
                         }
                     }
@@ -417,7 +406,7 @@ namespace Brivevex.Core.Kkt
             return json.ToString();
         }
 
-        #region
+        #region Chunk parsing
         private struct ChunkSizeInfo
         {
             public ChunkSizeInfo(Int32 size, Int32 offset)
@@ -507,8 +496,8 @@ namespace Brivevex.Core.Kkt
             while (chunkSize < 2);
 
             return hex;
-        #endregion
         }
+        #endregion
 
         #region HTTP Parse
         private static readonly char[] _headerStop = new[] { '\n', '\r' };
@@ -541,7 +530,7 @@ namespace Brivevex.Core.Kkt
                 {
                     var httpDataStrings = httpDataString.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-                    var buffer = new System.Text.StringBuilder();
+                    var buffer = new StringBuilder();
                     for (int i = 0; i < httpDataStrings.Length; i++)
                     {
                         if (i % 2 != 0) //пропускаем даные определения длинны данных

@@ -1,4 +1,5 @@
 using System;
+using Brivevex.Core.Constants;
 using System.Diagnostics;
 
 namespace Brivevex.Core.Kkt
@@ -59,7 +60,7 @@ namespace Brivevex.Core.Kkt
                 Parsed = true;
 
                 // The literal "UNKNOWN" is treated the same as no host at all.
-                if (String.IsNullOrWhiteSpace(Site) || Site == "UNKNOWN")
+                if (String.IsNullOrWhiteSpace(Site) || Site == KktConstants.UNKNOWN)
                     IsEmpty = true;
                 else
                     IsEmpty = false;

@@ -1,3 +1,5 @@
+using Brivevex.Core.Constants;
+
 namespace Brivevex.Core.Kkt.Commands.Service
 {
     /// <summary>
@@ -11,8 +13,8 @@ namespace Brivevex.Core.Kkt.Commands.Service
         /// </summary>
         static readonly PasswordRequest m_instance = new PasswordRequest
         {
-            COMMAND = "UNKNOWN",
-            DATA = new System.Object()
+            COMMAND = KktConstants.UNKNOWN,
+            DATA = new object()
         };
         public static PasswordRequest Instance
         {
