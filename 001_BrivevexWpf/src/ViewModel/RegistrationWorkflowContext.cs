@@ -128,7 +128,7 @@ namespace Brivevex.Wpf.ViewModel
 
 				DateTime regDate = DateTime.Now;
 
-				string offdSite = OfdParamsContext.GetSitePort();
+				string ofdSite = OfdParamsContext.GetSitePort();
 
 				// The device time and OFD address are written before registering. If the write
 				// fails or returns nothing, the exception skips registration and goes to the catch
@@ -137,7 +137,7 @@ namespace Brivevex.Wpf.ViewModel
 					new WriteParamsRequestData
 					{
 						KKT_TIME = Brivevex.Core.Global.ToUnixTime( regDate ),
-						OFD_URL = offdSite
+						OFD_URL = ofdSite
 					} );
 
 				if (!(writeCommandResponse?.IsOK ?? false))
@@ -152,69 +152,69 @@ namespace Brivevex.Wpf.ViewModel
 				// Starts from the OFD address the device last reported. If it differs from the
 				// address just written, the written one replaces it, so the report always shows
 				// the address that was sent.
-				string deviceEmail = last?.OFD_URL?.RawSitePort?.Trim();
-				if (offdSite != deviceEmail)
+				string reportOfdSite = last?.OFD_URL?.RawSitePort?.Trim();
+				if (ofdSite != reportOfdSite)
 				{
-					deviceEmail = offdSite;
+					reportOfdSite = ofdSite;
 				}
 
-				var responseCommand = new RegisterKktCommand( KktHost );
-				var requestCommand = new RegistrationRequestData();
+				var registerCommand = new RegisterKktCommand( KktHost );
+				var requestData = new RegistrationRequestData();
 
 				if (ffdVer == FfdVersion.v_1_05 || ffdVer == FfdVersion.v_1_1)
 				{
-					requestCommand.SetTag( KktParamsContext.AgentFlags );
+					requestData.SetTag( KktParamsContext.AgentFlags );
 				}
 
-				requestCommand._1021 = cashierName;
-				requestCommand._1012 = Brivevex.Core.Global.ToUnixTime( regDate );
-				requestCommand._1209 = ffdVer.ToPostValue();
-				requestCommand._1060 = Tags._1060; //сайт ФНС России
+				requestData._1021 = cashierName;
+				requestData._1012 = Brivevex.Core.Global.ToUnixTime( regDate );
+				requestData._1209 = ffdVer.ToPostValue();
+				requestData._1060 = Tags._1060; //сайт ФНС России
 
 				//юридический адрес организации
-				requestCommand._1009 = orgParams.Address;
+				requestData._1009 = orgParams.Address;
 
 				//адрес места расчетов
-				requestCommand._1187 = orgParams.Place;
+				requestData._1187 = orgParams.Place;
 
 				//Наименование организации
-				requestCommand._1048 = orgParams.Name;
+				requestData._1048 = orgParams.Name;
 
 				//ИНН организации
-				requestCommand._1018 = orgParams.INN;
+				requestData._1018 = orgParams.INN;
 
 				//Регистрационный номер ККТ (на момент регистрации - поле пустое)
-				requestCommand._1037 = App.Context.SelectedKkt.KktRegNumber;
+				requestData._1037 = App.Context.SelectedKkt.KktRegNumber;
 
 				//Признак режима "Автономный режим"
-				requestCommand._1002 = kktParams.AutonomusMode ? "1" : "0";
+				requestData._1002 = kktParams.AutonomusMode ? "1" : "0";
 
 				// Must come after the organisation address is set: in automatic mode the automatic
 				// address overwrites _1009.
 				if (kktParams.AutomaticMode)
 				{
-					requestCommand._1036 = kktParams.AutomaticDeviceNumber;
-					requestCommand._1009 = kktParams.AutomaticAddress;
+					requestData._1036 = kktParams.AutomaticDeviceNumber;
+					requestData._1009 = kktParams.AutomaticAddress;
 				}
 
 				// FFD 1.2 sends the usage signs as one array, and a null becomes an empty array.
 				// Other versions send the separate "1"/"0" flags below instead.
 				if (isFFD_1_2)
 				{
-					requestCommand._1290 = kktParams.KktUsageSigns ?? new string[0];
+					requestData._1290 = kktParams.KktUsageSigns ?? new string[0];
 				}
 				else
 				{
-					requestCommand._1108 = kktParams.Intenet ? "1" : "0";
+					requestData._1108 = kktParams.Intenet ? "1" : "0";
 
-					requestCommand._1056 = ofdParams.IsEncodeData ? "1" : "0";
+					requestData._1056 = ofdParams.IsEncodeData ? "1" : "0";
 
-					requestCommand._1207 = kktParams.Aktsiz ? "1" : "0";
-					requestCommand._1193 = kktParams.Azart ? "1" : "0";
-					requestCommand._1126 = kktParams.Loto ? "1" : "0";
+					requestData._1207 = kktParams.Aktsiz ? "1" : "0";
+					requestData._1193 = kktParams.Azart ? "1" : "0";
+					requestData._1126 = kktParams.Loto ? "1" : "0";
 				}
 
-				requestCommand.MODE = KktParamsContext.SelectedValues.MODE;
+				requestData.MODE = KktParamsContext.SelectedValues.MODE;
 
 				// With encryption on, a "0" is put at index 0 of MODE, moving every existing entry
 				// one place later. Without encryption, MODE is sent as selected.
@@ -222,7 +222,7 @@ namespace Brivevex.Wpf.ViewModel
 				{
 					//Заменить информацию что данные отправлены в ОФД в зашифрованном виде
 					//добавить в массив бит “1: признак шифрования”
-					var list = new List<string>( requestCommand.MODE );
+					var list = new List<string>( requestData.MODE );
 
 					if (ffdVer == FfdVersion.v_1_2)
 					{
@@ -236,15 +236,15 @@ namespace Brivevex.Wpf.ViewModel
 						list.Insert( 0, "0" );
 					}
 
-					requestCommand.MODE = list.ToArray();
+					requestData.MODE = list.ToArray();
 				}
 
-				requestCommand._1017 = ofdParams.INN;
-				requestCommand._1046 = ofdParams.Name;
+				requestData._1017 = ofdParams.INN;
+				requestData._1046 = ofdParams.Name;
 
-				requestCommand.SetTag( KktParamsContext.TaxionFlagsCollection );
+				requestData.SetTag( KktParamsContext.TaxionFlagsCollection );
 
-				requestCommand._1117 = orgParams.SenderEmail;
+				requestData._1117 = orgParams.SenderEmail;
 
 				if (isFFD_1_2)
 				{
@@ -269,7 +269,7 @@ namespace Brivevex.Wpf.ViewModel
 
 				// A failed registration throws. The catch block then shows the device's
 				// ErrorDescription if it has one, and the generic message otherwise.
-				response = responseCommand.Execute( requestCommand );
+				response = registerCommand.Execute( requestData );
 				if (response.IsOK == false)
 					throw new InvalidOperationException( response.RESULT );
 
@@ -282,7 +282,7 @@ namespace Brivevex.Wpf.ViewModel
 				SubmitResult.CashierName = cashierName;
 				SubmitResult.OrgInn = orgParams.INN;
 				SubmitResult.OFD = ofdParams.Name;
-				SubmitResult.OfdSite = deviceEmail;
+				SubmitResult.OfdSite = reportOfdSite;
 				SubmitResult.KktRegNumber = App.Context.SelectedKkt.KktRegNumber;
 				SubmitResult.FnRegNumber = last?.FN_SERIAL;
 

@@ -240,13 +240,13 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
 
             // The OISM address and port are shown only for FFD 1.2 (v1495); when hidden their
             // not-empty checks are still registered.
-            Boolean ArcleVisible = ffdVersion == FfdVersion.v_1_2;
+            Boolean oismVisible = ffdVersion == FfdVersion.v_1_2;
             // Computed but not used; OISM_Site always starts as "crpt.ofd.ru".
             SitePort ofdOismSitePort = lastRead.OISM_URL == null ? SitePort.Empty() : lastRead.OISM_URL;
             OISM_Site = new StringInputParam(Selectedvalues, nameof(OfdParams.OISM_Site))
             {
                 Title = "Адрес отправки запросов в ЦРПТ сервера ОИСМ",
-                IsVisible = ArcleVisible,
+                IsVisible = oismVisible,
                 Data = "crpt.ofd.ru",
             };
             Validator.AddNotEmptyInputCheck(OISM_Site);
@@ -254,7 +254,7 @@ namespace Brivevex.Wpf.ViewModel.TabItemModels
             OISM_Port = new StringInputParam(Selectedvalues, nameof(OfdParams.OISM_Port))
             {
                 Title = "Порт сервера ЦРПТ",
-                IsVisible= ArcleVisible,
+                IsVisible= oismVisible,
                 Data = "7000"
             };
             Validator.AddNotEmptyInputCheck(OISM_Port);
