@@ -23,9 +23,9 @@ namespace Brivevex.Wpf.Converters
                 }
 
                 // Only string input is accepted; a number becomes null and shows as empty.
-                string paymennSumm = value as string;
+                string paymentSumm = value as string;
 
-                if (string.IsNullOrEmpty(paymennSumm))
+                if (string.IsNullOrEmpty(paymentSumm))
                 {
                     return string.Empty;
                 }
@@ -33,7 +33,7 @@ namespace Brivevex.Wpf.Converters
                 // The last two characters are always taken as kopecks. A one-character string
                 // makes Substring throw and shows the fallback text, and "45" gives " руб. 45
                 // коп.".
-                return paymennSumm.Substring(0, paymennSumm.Length - 2) + " руб. " + paymennSumm.Substring(paymennSumm.Length - 2, 2) + " коп.";
+                return paymentSumm.Substring(0, paymentSumm.Length - 2) + " руб. " + paymentSumm.Substring(paymentSumm.Length - 2, 2) + " коп.";
             }
             catch (Exception ex)
             {

@@ -46,15 +46,15 @@ namespace Brivevex.Wpf.Converters
                     }
                 }
 
-                var test = builder.ToString();
+                var mac = builder.ToString();
                 // Removes the trailing colon left by an even-length input; with odd-length input
                 // the last character stands alone, e.g. "A1B" gives "A1:B".
-                if (test[test.Length - 1] == ':')
+                if (mac[mac.Length - 1] == ':')
                 {
-                    test = test.Substring(0, test.Length - 1);
+                    mac = mac.Substring(0, mac.Length - 1);
                 }
 
-                return test;
+                return mac;
             }
             catch (Exception ex)
             {

@@ -5,17 +5,17 @@ namespace Brivevex.Wpf.Types
     /// </summary>
     public class FnNumberInput : DigitStringInput
     {
-        public const string DefaultTitile = "Номер фискального накопителя";
+        public const string DefaultTitle = "Номер фискального накопителя";
 
         public FnNumberInput()
         {
-            Title = DefaultTitile;
+            Title = DefaultTitle;
             SetDefaultValues();
         }
 
         public FnNumberInput(object paramContext, string contextPropertyName) : base(paramContext, contextPropertyName)
         {
-            Title = DefaultTitile;
+            Title = DefaultTitle;
             SetDefaultValues();
         }
 

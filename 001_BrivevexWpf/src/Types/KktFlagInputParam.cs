@@ -64,25 +64,25 @@ namespace Brivevex.Wpf.Types
     /// </summary>
     protected bool GetBoolValue(string rawData)
     {
-      bool varboolValue = false;
+      bool boolValue = false;
       if(string.IsNullOrEmpty(rawData))
       {
-        varboolValue = false;
-        return varboolValue;
+        boolValue = false;
+        return boolValue;
       }
       switch(rawData.Trim())
       {
         case "1":
-          varboolValue = true;
+          boolValue = true;
           break;
         case "0":
-          varboolValue = false;
+          boolValue = false;
           break;
         default:
-          varboolValue = false;
+          boolValue = false;
           break;
       }
-      return varboolValue;
+      return boolValue;
     }
     #endregion
     private string DebugDisplay()

@@ -84,7 +84,7 @@ namespace Brivevex.Wpf.Types
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnCollectionChanged(e);
-            IsEmpty = IsEmplyCheck();
+            IsEmpty = IsEmptyCheck();
         }
 
         protected override void SubscribeItem(ProductRowDataContext item, bool subscribe)
@@ -127,7 +127,7 @@ namespace Brivevex.Wpf.Types
 
         #endregion
 
-        private bool IsEmplyCheck()
+        private bool IsEmptyCheck()
         {
             if (Items == null || Items.Count == 0)
             {
@@ -160,7 +160,7 @@ namespace Brivevex.Wpf.Types
             // of the same name.
             if (e.PropertyName == nameof(IsEmpty))
             {
-                IsEmpty = IsEmplyCheck();
+                IsEmpty = IsEmptyCheck();
             }
         }
         #endregion

@@ -26,7 +26,7 @@ namespace Brivevex.Wpf.ViewModel
 		/// Holds the info whose events are currently subscribed, so the handlers can be detached
 		/// when another register is selected or on dispose.
 		/// </summary>
-		KktInfo m_LastKkktInfo;
+		KktInfo m_LastKktInfo;
 
 
 		KktInfo m_SelectedKkt;
@@ -438,20 +438,20 @@ namespace Brivevex.Wpf.ViewModel
 			{
 				UpdateKktInfo();
 
-				if (m_LastKkktInfo != null)
+				if (m_LastKktInfo != null)
 				{
 					// Detaching the old info first stops the events of two registers from both
 					// updating this view.
-					SubscribeInfo(m_LastKkktInfo, false);
+					SubscribeInfo(m_LastKktInfo, false);
 				}
 
 				SubscribeInfo(itemModel?.Info, true);
-				m_LastKkktInfo = itemModel?.Info;
+				m_LastKktInfo = itemModel?.Info;
 			}
-			else if (m_LastKkktInfo != null)
+			else if (m_LastKktInfo != null)
 			{
-				SubscribeInfo(m_LastKkktInfo, false);
-				m_LastKkktInfo = null;
+				SubscribeInfo(m_LastKktInfo, false);
+				m_LastKktInfo = null;
 			}
 		}
 
@@ -472,11 +472,11 @@ namespace Brivevex.Wpf.ViewModel
 			KktTime = statusResp != null ? Brivevex.Core.Global.ParseUnixTime(statusResp.KKT_TIME) : DateTime.MinValue; 
 			ShiftStatus = statusResp?.SHIFT_STATE?.ParseShiftStatus() ?? default(ShiftStatus);
 
-			var fnSataus = App.Context?.SelectedKkt?.FnStatus;
+			var fnStatus = App.Context?.SelectedKkt?.FnStatus;
 
 			// FfdVersion is taken from the device only once the storage is registered; otherwise
 			// it keeps the version picked in the combo box.
-			if (CheckRegistred(fnSataus.GetValueOrDefault()))
+			if (CheckRegistred(fnStatus.GetValueOrDefault()))
 			{
 				FfdVersion = statusResp?.ParseFfdVersion() ?? default(FfdVersion);
 			}
@@ -588,8 +588,8 @@ namespace Brivevex.Wpf.ViewModel
 
 			int? lastDocId;
 
-			var fnSataus = App.Context?.SelectedKkt?.FnStatus;
-			IsRegistred = CheckRegistred(fnSataus.GetValueOrDefault());
+			var fnStatus = App.Context?.SelectedKkt?.FnStatus;
+			IsRegistred = CheckRegistred(fnStatus.GetValueOrDefault());
 			lastDocId = ParseDocId(fnInfo?.LastFnResponse?.LAST_DOC_ID);
 			// Integer division: last document id 5000 gives 2, and ids 1 to 2499 give 0.
 			FnLoadedPercent = IsRegistred ? (lastDocId.HasValue ? (lastDocId.Value > 0 ? lastDocId.Value / 2500 : -1) : -1) : -1;
@@ -730,10 +730,10 @@ namespace Brivevex.Wpf.ViewModel
 			AddRnmPopUpContext rnmContext = new AddRnmPopUpContext();
 
 
-			var taxystRnm = App.Context?.SelectedKkt?.KktRegNumber;
-			if (!string.IsNullOrEmpty(taxystRnm))
+			var kktRnm = App.Context?.SelectedKkt?.KktRegNumber;
+			if (!string.IsNullOrEmpty(kktRnm))
 			{
-				rnmContext.RnmInput.Data = taxystRnm.Trim();
+				rnmContext.RnmInput.Data = kktRnm.Trim();
 			}
 
 			App.ShowPopUp(rnmContext , nameof(SetRnm));
@@ -775,7 +775,7 @@ namespace Brivevex.Wpf.ViewModel
 		{
 			try
 			{
-				SubscribeInfo(m_LastKkktInfo, false);
+				SubscribeInfo(m_LastKktInfo, false);
 				SubscribeFfdVersionChanged(m_FfdRegisterVersion, false);
 			}
 			catch { }

@@ -110,33 +110,33 @@ namespace Brivevex.Wpf.Types.Workflow
 
                         // Called with true to get the page to copy state from. The back command
                         // later calls it with false.
-                        var ppage = getPrevios?.Invoke(true);
+                        var previousPage = getPrevios?.Invoke(true);
                         // A page that navigates to itself gets no back command.
-                        if (ppage != null && nextPage != this)
+                        if (previousPage != null && nextPage != this)
                         {
                             nextPage.PreviosPageCommand = this.CreateNavigationAction(() => { return getPrevios(false); }, null);
 
                             if (typeof(IKktContext).IsAssignableFrom(nextPage.GetType()))
                             {
                                 var kktContext = (IKktContext)nextPage;
-                                if (typeof(IKktContext).IsAssignableFrom(ppage.GetType()))
+                                if (typeof(IKktContext).IsAssignableFrom(previousPage.GetType()))
                                 {
-                                    var ppKktContext = (IKktContext)ppage;
+                                    var previousKktContext = (IKktContext)previousPage;
                                     // The KKT host is copied only when both pages implement
                                     // IKktContext.
-                                    kktContext.KktHost = ppKktContext.KktHost;
+                                    kktContext.KktHost = previousKktContext.KktHost;
                                 }
                             }
                             if (typeof(IStepPageContexted).IsAssignableFrom(nextPage.GetType()))
                             {
-                                var pagePageContext = (IStepPageContexted)nextPage;
-                                if (typeof(IStepPageContexted).IsAssignableFrom(ppage.GetType()))
+                                var nextPageContext = (IStepPageContexted)nextPage;
+                                if (typeof(IStepPageContexted).IsAssignableFrom(previousPage.GetType()))
                                 {
-                                    var ppPageContext = (IStepPageContexted)ppage;
+                                    var previousPageContext = (IStepPageContexted)previousPage;
                                     // The step context object is shared only when the new page
                                     // reports it as equal to its own.
-                                    if (pagePageContext.IsEqualsContext(ppPageContext.WorkflowPageContext))
-                                        pagePageContext.WorkflowPageContext = ppPageContext.WorkflowPageContext;
+                                    if (nextPageContext.IsEqualsContext(previousPageContext.WorkflowPageContext))
+                                        nextPageContext.WorkflowPageContext = previousPageContext.WorkflowPageContext;
                                 }
                             }
                         }
