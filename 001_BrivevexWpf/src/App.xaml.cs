@@ -102,7 +102,7 @@ namespace Brivevex.Wpf
                 if (!(App.Current.MainWindow is MainWindow mainWindow))
                 {
                     throw new ArgumentNullException(nameof(mainWindow));
-                };
+                }
                 mainWindow.ShowError(popUpContext);
             }
             catch (Exception e)

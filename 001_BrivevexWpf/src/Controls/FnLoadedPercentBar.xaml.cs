@@ -116,7 +116,6 @@ namespace Brivevex.Wpf.Controls
         /// </summary>
         private double ReCalcBarWidth(double width, int percent)
         {
-            var usefll_width = width;
             int fn = percent;
             if (fn < 0) fn = 0;
             if (fn > 100) fn = 100;
@@ -124,8 +123,8 @@ namespace Brivevex.Wpf.Controls
             if (fn == 0) return 0;
             // Returning the width itself keeps a full bar exactly as wide as the control, with no
             // floating-point remainder from dividing and multiplying.
-            if (fn == 100) return usefll_width;
-            return (usefll_width / 100) * fn;
+            if (fn == 100) return width;
+            return (width / 100) * fn;
         }
 
         public enum FnPercentState

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Brivevex.Wpf;
 using Brivevex.Core;
+using Brivevex.Core.Constants;
 
 namespace Brivevex.Wpf.View.Pages
 {
@@ -56,8 +57,8 @@ namespace Brivevex.Wpf.View.Pages
             IpAddress.AllowEmptyInput = false;
             Port = new PortStringInput { Title = "Порт"};
             Port.AllowEmptyInput = false;
-            // The port field starts at "80".
-            Port.Data = "80";
+            // The port field starts at the register port, 80.
+            Port.Data = KktConstants.KktPort.ToString();
         }
 
         protected override void InitNavigationCommands()
